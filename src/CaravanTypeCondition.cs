@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CaravanTypeCondition : Condition {
+    [SerializeField]
+    private CaravanType _caravanType;
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class CrashedCaravans : MonoBehaviour
+{
+    [SerializeField] private GameState _gameState;
+    [SerializeField] private TextLocalizer _text;
+
+    // Update is called once per frame
+    void Update()
+    {
+        int max = _gameState.GameStats.GetStatistic(Statistic.CaravanBlown, Timeframe.InLaunch);
+        _text.Format(max);
+    }
+}

@@ -1,0 +1,93 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class DynamicPropsLoader : MonoBehaviour
+{
+    const float _roadHeight = 0.08f;
+
+    DynamicPropController CreateWheel(Transform wheelTransform)
+    {
+        DynamicPropController wheel = (DynamicPropController)Instantiate(
+            _wheelPrefab, 
+            Vector3.zero,
+            Quaternion.identity);
+
+        wheel.transform.SetParent(wheelTransform, false);
+
+        if (_flipLeftWheels && wheelTransform.name.ToLower().Contains("left"))
+        {
+            wheel.transform.SetLocalScaleX(-1);
+        }
+
+        return wheel;
+    }
+
+    [SerializeField]
+    DynamicPropController _wheelPrefab = null;
+    [SerializeField]
+    Transform[] _wheelTransforms = null;
+    [SerializeField]
+    List<DynamicPropController> _props = null;
+
+    [SerializeField]
+    bool _flipLeftWheels = true;
+
+    float _wheelsAttachedYPosition;
+    float _wheelsReleasedYPosition;
+
+    void Start()
+    {
+        var furthestWheelLocalPosition = Vector3.zero;
+
+        for( int i = 0; i < _wheelTransforms.Length; ++i )
+        {
+            _props.Add(CreateWheel(_wheelTransforms[i]));
+
+            if (_wheelTransforms[i].localPosition.y < furthestWheelLocalPosition.y)
+            {
+                furthestWheelLocalPosition = transform.InverseTransformPoint(_wheelTransforms[i].position);
+            }
+        }
+
+        Renderer wheelRenderer = _wheelPrefab.GetComponent<Renderer>();
+
+        _wheelsReleasedYPosition = -furthestWheelLocalPosition.y + _roadHeight;
+        _wheelsAttachedYPosition = _wheelsReleasedYPosition + wheelRenderer.bounds.extents.y;
+
+        SetParentYPosition(_wheelsAttachedYPosition);
+    }
+
+    void SetParentYPosition(float height)
+    {
+        if (transform.parent != null)
+        {
+            transform.parent.SetLocalPositionY(height);
+        }
+    }
+
+    public void ReleaseWheels()
+    {
+        if (_props == null)
+            return;
+
+        foreach (DynamicPropController prop in _props)
+        {
+            prop.ReleaseProp();
+        }
+
+        SetParentYPosition(_wheelsReleasedYPosition);
+    }
+
+    public void ReattachWheels()
+    {
+        if (_props == null)
+            return;
+
+        foreach (DynamicPropController prop in _props)
+        {
+            prop.ReattachProp();
+        }
+
+        SetParentYPosition(_wheelsAttachedYPosition);
+    }
+}

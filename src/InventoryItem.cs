@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class InventoryItem : MonoBehaviour 
+{
+    #region Public
+
+    [SerializeField]
+    private Sprite _icon;
+
+    #endregion
+}

@@ -1,0 +1,4 @@
+using UnityEngine;
+
+// ReSharper disable once RedundantExtendsListEntry
+public class NeverCondition : Condition { }

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class RemoveRuntime : MonoBehaviour {
+
+	void Start () { Destroy(gameObject); }
+}

@@ -1,0 +1,6 @@
+using UnityEngine.Events;
+
+[System.Serializable]
+public class RewardedEvent : UnityEvent<string, string, string, int>
+{
+}

@@ -1,0 +1,67 @@
+using System;
+using UnityEngine;
+
+public class StatCondition : Condition {
+
+    [SerializeField, Space(10f)]
+    private int _value;
+
+    [SerializeField] 
+    private StatMeasuringUnits _statMeasuringUnits = StatMeasuringUnits.None;
+    
+    protected Statistic Statistic { get { return _statistic; } set { _statistic = value; } }
+
+    [SerializeField]
+    private Statistic _statistic;
+
+    [SerializeField]
+    private Timeframe _timeframe;
+
+    [SerializeField]
+    private Comperator _comperator;
+
+    protected int _targetValue;
+
+    private void OnEnable() {
+        _targetValue = _value;
+    }
+
+    public override bool IsMet(GameState gameState) {
+        GameStats gameStats = gameState.GameStats;
+        switch (_comperator) {
+            case Comperator.GreaterThan:
+                return gameStats.GetStatistic(_statistic, _timeframe) >= _targetValue;
+            case Comperator.ExactlyIs:
+                return gameStats.GetStatistic(_statistic, _timeframe) == _targetValue;
+            case Comperator.LessThan:
+            default:
+                return gameStats.GetStatistic(_statistic, _timeframe) <= _targetValue;
+        }
+    }
+
+    public override string GetProgress(GameState gameState) {
+        GameStats gameStats = gameState.GameStats;
+        var current = gameStats.GetStatistic(_statistic, _timeframe);
+        if (_comperator == Comperator.GreaterThan) {
+            current = Math.Min(current, _targetValue);
+        }
+
+        int average      = current;
+        int averageTotal = _targetValue;
+
+        if (_statMeasuringUnits == StatMeasuringUnits.Milliseconds) {
+            // convert ms to whole seconds
+            average = (int)Mathf.FloorToInt(average / 1000.0f);
+            averageTotal = (int)Mathf.FloorToInt(averageTotal / 1000.0f);
+        }
+        
+        return string.Format("{0}/{1}", average, averageTotal); 
+    }
+
+    public override object GetConditionDescriptionValue() {
+        if (_statMeasuringUnits == StatMeasuringUnits.Milliseconds) {
+            return (int)Mathf.FloorToInt(_targetValue / 1000.0f);
+        }
+        return _targetValue;
+    }
+}
