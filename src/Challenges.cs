@@ -89,7 +89,7 @@ public class Challenges : ScriptableObject, IArchivable {
     }
 
     public void Archive(Archive archive) {
-        archive.Add<int>(ref _currentChallenge);
+        archive.Add(ref _currentChallenge);
 
         UpdateCurrentDynamicChallengeValues();
     }

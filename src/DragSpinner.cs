@@ -35,7 +35,7 @@ public class DragSpinner : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginD
 		_rotationAxis.Normalize();
     }
 
-    private void Destroy()
+    private void OnDestroy()
     {
         Go.removeTween(_easeTween);
     }

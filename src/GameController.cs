@@ -266,7 +266,7 @@ public class GameController : MonoBehaviour, IGameController
 
     private IEnumerator LoadSceneRoutine(string scene, Action completionAction = null)
     {
-        _onBeforeOpeningScene.Invoke(name);
+        _onBeforeOpeningScene.Invoke(scene);
 
         EventTracker.Emit(string.Format("AreaTransition:To{0}", scene));
 

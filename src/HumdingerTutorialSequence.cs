@@ -19,11 +19,15 @@ public abstract class HumdingerTutorialSequence : TutorialSequence
 	protected override void Start()
 	{
 		base.Start();
+		_carPhysics.OnLanded.AddListener(HandleOnLanded);
+		_carController.OnReset.AddListener(HandleOnReset);
 	}
 
 	protected override void OnDestroy()
 	{
 		base.OnDestroy();
+		_carPhysics.OnLanded.RemoveListener(HandleOnLanded);
+		_carController.OnReset.RemoveListener(HandleOnReset);
 	}
 
 	private void HandleOnLanded(float distance) {

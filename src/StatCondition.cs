@@ -7,7 +7,7 @@ public class StatCondition : Condition {
     private int _value;
 
     [SerializeField] 
-    private StatMeasuringUnits _statMeasuringUnits = StatMeasuringUnits.None;
+    private StatMeasuringUnits _statMeasuringUnits = StatMeasuringUnits.Generic;
     
     protected Statistic Statistic { get { return _statistic; } set { _statistic = value; } }
 
