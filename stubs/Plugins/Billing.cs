@@ -94,6 +94,16 @@ public static class Unibiller
     public static event Action<PurchasableItem, string> onDownloadFailedEvent;
     public static event Action<PurchasableItem, string> onDownloadCompletedEventString;
 
+    // A new start of the player forgets the old scene's subscribers.
+    static Unibiller()
+    {
+        Host.Resetting += () => onBillerReady = null;
+        Host.Resetting += () => onTransactionsRestored = null;
+        Host.Resetting += () => onPurchaseCancelled = onPurchaseFailed = onPurchaseDeferred = null;
+        Host.Resetting += () => onPurchaseCompleteEvent = null;
+        Host.Resetting += () => { onDownloadProgressedEvent = null; onDownloadFailedEvent = null; onDownloadCompletedEventString = null; };
+    }
+
     // Null in the game, so every purchase fails.
     public static IBillingStore TestStore;
 

@@ -1,6 +1,7 @@
 // Stands in for the Chartboost ad plug-in: no real ads; caching and showing answer on later frames.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace ChartboostSDK
 {
@@ -50,6 +51,12 @@ namespace ChartboostSDK
         private static readonly Dictionary<string, int> s_rewards = new Dictionary<string, int> { { "Workshop", 100 } };
         private static readonly HashSet<CBLocation> s_interstitials = new HashSet<CBLocation>();
         private static readonly HashSet<CBLocation> s_videos = new HashSet<CBLocation>();
+
+        // A new start of the player has nothing cached.
+        static Chartboost()
+        {
+            Host.Resetting += () => { s_interstitials.Clear(); s_videos.Clear(); };
+        }
 
         public static void cacheInterstitial(CBLocation location)
         {

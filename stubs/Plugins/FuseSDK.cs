@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using FuseMisc;
+using UnityEngine;
 
 namespace FuseMisc
 {
@@ -48,6 +49,12 @@ public static class FuseSDK
     };
     private static readonly HashSet<string> s_loaded = new HashSet<string>();
     private static bool s_connected;
+
+    // A new start of the player has no session and no loaded ads.
+    static FuseSDK()
+    {
+        Host.Resetting += () => { s_connected = false; s_loaded.Clear(); };
+    }
 
     public static bool Connected()
     {

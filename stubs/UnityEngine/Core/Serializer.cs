@@ -7,6 +7,8 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine.Events;
 
+#pragma warning disable SYSLIB0050 // [NonSerialized] is what the engine's serializer reads
+
 namespace UnityEngine
 {
     internal static class Serializer

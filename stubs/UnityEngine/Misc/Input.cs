@@ -7,16 +7,14 @@ namespace UnityEngine
 
     public static class Input
     {
-        // Host-facing: keys pressed down this frame, mouse buttons held, pointer position in pixels.
+        // Host-facing: keys pressed down this frame, mouse buttons held.
         internal static readonly HashSet<KeyCode> s_keysDown = new HashSet<KeyCode>();
         internal static readonly bool[] s_mouseButtons = new bool[3];
-        internal static Vector3 s_mousePosition;
-        internal static bool s_anyKeyDown;
 
         public static bool GetKeyDown(KeyCode key) { return s_keysDown.Contains(key); }
         public static bool GetMouseButton(int button) { return s_mouseButtons[button]; }
-        public static Vector3 mousePosition { get { return s_mousePosition; } }
-        public static bool anyKeyDown { get { return s_anyKeyDown || s_keysDown.Count > 0; } }
+        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        public static bool anyKeyDown { get { return s_keysDown.Count > 0; } }
     }
 
     public static class SleepTimeout

@@ -1,0 +1,9 @@
+// The MenuScene, built in code.
+using UnityEngine;
+
+public static class MenuScene
+{
+    public static void Build()
+    {
+    }
+}
