@@ -26,6 +26,8 @@ public static class Assets
     public static ZoneId GameOverZone, RewardedZone;
     /// <summary>The challenges in order; the last (a RandomChallenge) is the loop.</summary>
     public static BaseChallenge[] ChallengeList;
+    /// <summary>The buttons' click sound (ButtonSfx).</summary>
+    public static AudioClip ClickSfx;
     /// <summary>The GameController prefab (with its MusicPlayer, GameStateArchiver and fade prefab).</summary>
     public static GameController GameControllerPrefab;
 
@@ -37,6 +39,7 @@ public static class Assets
     public static void Create()
     {
         Localizer = B.Asset<Localizer>("Localizer");
+        ClickSfx = B.Clip("Click");
         GameStats = B.Asset<GameStats>("GameStats");
         Wallet = B.Asset<Wallet>("Wallet", "_gameStats", GameStats);
         Cars = new CarProperties[6];
@@ -82,28 +85,22 @@ public static class Assets
     private static GameController CreateGameController()
     {
         var go = B.Go("GameController");
-        var music = go.Add<MusicPlayer>("_menuTrack", Track("Menu"), "_workshopTrack", Track("Workshop"), "_gameTrack", Track("Game"));
-        var archiver = go.Add<GameStateArchiver>("_gameState", GameState);
         var fade = B.Go("Fade");
         var animator = fade.Add<Animator>();
         animator.AddClipEvent("FadeOut", 1f, 0.3f, "HandleFadedOut");
         animator.AddClipEvent("FadeOut", 0f, 0.3f, "HandleFadedIn");
         fade.Add<FadeController>();
+        // GameController first: its Awake loads the language the archiver's load needs.
+        var controller = go.Add<GameController>("_localizer", Localizer, "_gameScene", Startup.Game, "_menuScene", Startup.Menu, "_storeScene", Startup.Store,
+            "_workshopCarScene", Startup.CarWorkshop, "_workshopHumdingerScene", Startup.HumdingerWorkshop, "_fadePrefab", Host.Prefab(fade));
+        var music = go.Add<MusicPlayer>("_menuTrack", Track("Menu"), "_workshopTrack", Track("Workshop"), "_gameTrack", Track("Game"));
+        var archiver = go.Add<GameStateArchiver>("_gameState", GameState);
         var before = new SceneTransitionEvent();
         B.On(before, (UnityAction)archiver.Save);
-        var controller = go.Add<GameController>("_localizer", Localizer, "_gameScene", Startup.Game, "_menuScene", Startup.Menu, "_storeScene", Startup.Store,
-            "_workshopCarScene", Startup.CarWorkshop, "_workshopHumdingerScene", Startup.HumdingerWorkshop, "_fadePrefab", Host.Prefab(fade),
-            "_onGameStarted", Event(music.PlayGameTrack), "_onMenuOpened", Event(music.PlayMenuTrack), "_onStoreOpened", Event(music.PlayMenuTrack),
-            "_onWorkshopOpened", Event(music.PlayWorkshopTrack), "_onBeforeOpeningScene", before);
+        Host.Set(controller, "_onGameStarted", Common.Event(music.PlayGameTrack), "_onMenuOpened", Common.Event(music.PlayMenuTrack),
+            "_onStoreOpened", Common.Event(music.PlayMenuTrack), "_onWorkshopOpened", Common.Event(music.PlayWorkshopTrack), "_onBeforeOpeningScene", before);
         Host.Prefab(go);
         return controller;
-    }
-
-    private static UnityEvent Event(UnityAction call)
-    {
-        var evt = new UnityEvent();
-        B.On(evt, call);
-        return evt;
     }
 
     private static MusicTrack Track(string name)

@@ -15,7 +15,7 @@ public static class Player
     public static string Command(string line)
     {
         var words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-        string arg = words.Length > 1 ? words[1] : "";
+        string arg = string.Join(" ", words.Skip(1));
         float number;
         switch (words[0])
         {
@@ -26,10 +26,16 @@ public static class Player
             case "click": return Click(arg);
             case "toggle": return Toggle(arg);
             case "drag":
-                if (words.Length < 3 || !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out number)) return "drag needs NAME DX";
-                return Drag(arg, number);
+                if (words.Length < 3 || !float.TryParse(words.Last(), NumberStyles.Float, CultureInfo.InvariantCulture, out number)) return "drag needs NAME DX";
+                return Drag(string.Join(" ", words.Skip(1).Take(words.Length - 2)), number);
             case "press": return Pointer<IPointerDownHandler>(arg, (h, e) => h.OnPointerDown(e), "pressed ");
             case "release": return Pointer<IPointerUpHandler>(arg, (h, e) => h.OnPointerUp(e), "released ");
+            case "key":
+                KeyCode key;
+                if (!Enum.TryParse(arg, out key)) return "no key " + arg;
+                Host.PressKey(key);
+                Host.Frame();
+                return "pressed key " + arg;
             case "screen": return Screen();
             case "load":
                 Application.LoadLevel(arg);

@@ -8,7 +8,7 @@ public static class Program
     {
         Startup.Run();
         Host.Run(1f);
-        Console.WriteLine("Ready. Commands: wait S, click NAME, toggle NAME, drag NAME DX, press NAME, release NAME, screen, load SCENE, quit");
+        Console.WriteLine("Ready. Commands: wait S, click NAME, toggle NAME, drag NAME DX, press NAME, release NAME, key K, screen, load SCENE, quit");
         string line;
         while ((line = Console.ReadLine()) != null)
         {

@@ -168,6 +168,7 @@ namespace UnityEngine
                 var writer = type == LogType.Log ? Console.Out : Console.Error;
                 writer.WriteLine(type == LogType.Log ? text : type + ": " + text);
             }
+            Host.Log(type, text);
             if (Application.s_logCallback != null) Application.s_logCallback(text, stackTrace ?? "", type);
         }
     }

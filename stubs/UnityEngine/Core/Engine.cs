@@ -182,19 +182,21 @@ namespace UnityEngine
         internal static void DestroyNow(Object obj)
         {
             if (obj.m_destroyed) return;
+            if (obj is Transform t) obj = t.gameObject;
             if (obj is GameObject go)
             {
                 if (go.activeInHierarchy) Deactivate(go);
-                DestroyTree(go);
+                var components = go.GetComponentsInChildren<Component>(true);
+                foreach (var c in components) DestroyComponent(c, false);
+                foreach (var c in components) c.m_destroyed = c.m_gameObject.m_destroyed = true;
                 var parent = go.transform.m_parent;
                 if (parent != null) parent.m_children.Remove(go.transform);
                 else RemoveRoot(go);
             }
-            else if (obj is Transform t) DestroyNow(t.gameObject);
             else if (obj is Component c)
             {
                 if (c is Behaviour b && b.m_enableCalled) Disable(b);
-                DestroyComponent(c);
+                DestroyComponent(c, true);
                 c.m_gameObject.m_components.Remove(c);
             }
             else if (obj is ScriptableObject so)
@@ -207,23 +209,16 @@ namespace UnityEngine
             else obj.m_destroyed = true;
         }
 
-        private static void DestroyTree(GameObject go)
+        // OnDestroy while the object's siblings are still there; marked destroyed after.
+        private static void DestroyComponent(Component c, bool mark)
         {
-            foreach (var c in go.m_components.ToArray()) DestroyComponent(c);
-            foreach (var child in go.transform.m_children.ToArray()) DestroyTree(child.gameObject);
-            go.m_destroyed = true;
-        }
-
-        private static void DestroyComponent(Component c)
-        {
-            if (c.m_destroyed) return;
             if (c is MonoBehaviour mb) Coroutines.Stop(mb, null);
             if (c is Behaviour b && b.m_awoken)
             {
                 Send(b, "OnDestroy", null);
                 s_behaviours.Remove(b);
             }
-            c.m_destroyed = true;
+            if (mark) c.m_destroyed = true;
         }
 
         private static void ProcessDestroys()
