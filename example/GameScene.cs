@@ -85,7 +85,7 @@ public static class GameScene
             "_dragLaunchPitchCurve", B.Curve(0f, 0.8f, 20f, 1.2f), "_camera", camera, "_startPositionTransform", point("StartPosition", StartX, 0f),
             "_draglimitPositionTransform", point("DragLimit", StartX - 8f, 0f), "_launchPositionTransform", point("LaunchPosition", -10f, 0f),
             "_rampStartPositionTransform", point("RampStart", -8f, 0.5f), "_rampTransform", ramp, "_rampRotation", rampRotation,
-            "_accelerationBonus", B.Curve(0f, 1f, 10f, 1.5f), "_angleBonus", B.Curve(0f, 0f, 36f, 0f, 40f, 15f, 44f, 0f, 90f, 0f), "_launchForce", B.Curve(0f, 30f, 1f, 90f), "_onLaunch", launchEvent);
+            "_accelerationBonus", B.Curve(0f, 1f, 10f, 1.5f), "_angleBonus", B.Curve(0f, 0f, 36f, 0f, 40f, 15f, 44f, 0f, 90f, 0f), "_launchForce", B.Curve(0f, 35f, 1f, 105f), "_onLaunch", launchEvent);
 
         // The car: its model loads into ModelFixture (humdinger first), whose collider meets the caravans.
         var car = B.Go("Car").At(StartX, 0f);
@@ -185,7 +185,8 @@ public static class GameScene
         var rewarded = alert.Add<RewardedVideoAd>("_adsSessionManager", ads, "_wallet", Assets.Wallet);
         Common.Button("StoreAlertVideo", video.transform, rewarded.ShowVideo);
 
-        // The last hope: a blimp brings a caravan; bought, it drops and relaunches the car.
+        // The last hope: a blimp brings a caravan; bought, it drops and relaunches the car. It clears the
+        // spawned caravans, but not the stacked trailers (a recycled trailer would keep its caravans).
         Transform l;
         var lastHopePanel = Panel("LastHopePanel", ui, false, false, out l);
         var lastHope = lastHopePanel.gameObject.Add<LastHopePanel>();
@@ -198,7 +199,7 @@ public static class GameScene
         var price = l.gameObject.Add<Price>("_coinPanel", coinPanel, "_gemsPanel", gemPanel, "_coinText", coinText, "_gemsText", gemText, "_coinIcon", coinIcon, "_gemsIcon", gemIcon);
         Host.Set(lastHope, "_gameState", state, "_gameOver", gameOver, "_carController", controller, "_cameraController", cameraController, "_panelTransition", lastHopePanel,
             "_buyLastHopeButton", Common.Button("BuyLastHope", l, lastHope.BuyLastHopeOffer), "_storeAlertPanel", storeAlert, "_caravanBlimpPrefab", Prefabs.Blimp,
-            "_blimpSpawnOffset", new Vector3(20f, 12f, 0f), "_spawnersToClear", spawners, "_price", price, "_gemCost", 1, "_caravanPrefab", Prefabs.FallingCaravan);
+            "_blimpSpawnOffset", new Vector3(20f, 12f, 0f), "_spawnersToClear", Array.FindAll(spawners, x => !x.name.StartsWith("Stacked")), "_price", price, "_gemCost", 1, "_caravanPrefab", Prefabs.FallingCaravan);
         Common.Button("SkipLastHope", l, lastHope.Skip);
         Host.Set(rewarded, "_onShowedAd", Common.Event(lastHope.UpdateState));
         Host.Set(storeAlert, "_panelTransition", alertPanel, "_blockerPanelTransition", blocker, "_rewardedVideoAd", rewarded, "_videoAdPanel", video,
@@ -251,9 +252,9 @@ public static class GameScene
         var landing = new LandedEvent();
         B.On(landing, (UnityAction)car.GetComponent<CarSpin>().TransitionToLandingSpinMode);
         Host.Set(physics, "_gameState", state, "_landedAction", Prefabs.Landed, "_floorAction", Prefabs.Floor, "_crashAction", Prefabs.FloorCrash,
-            "_crashedAction", Prefabs.CrashedOnFloor, "_statsAction", Prefabs.AirTime, "_gravity", new Vector3(0f, -30f, 0f), "_maxVelocity", 100f, "_bounceThreshold", 5f,
+            "_crashedAction", Prefabs.CrashedOnFloor, "_statsAction", Prefabs.AirTime, "_gravity", new Vector3(0f, -40f, 0f), "_maxVelocity", 100f, "_bounceThreshold", 5f,
             "_crashThreshold", 30f, "_carHealth", health, "_tiresPerformance", B.Curve(0f, 1f, 10f, 1.25f), "_suspensionPerformance", B.Curve(0f, 1f, 10f, 1.5f),
-            "_carCollider", collider, "_onLanding", landing);
+            "_carCollider", collider, "_onLanding", landing, "_landedEventDelay", 0.5f);
         B.On(physics.OnLanded, (UnityAction)gameOver.HandleGameOver, (UnityAction)ads.RegisterCarLanding);
         Host.Set(health, "_gameState", state, "_crashedAction", Prefabs.Crashed, "_healthWarningAction", Prefabs.HealthWarning, "_onCrashed", Common.Event(carAnimator.TriggerCrashed));
         car.Add<CarSpin>("_spinTransform", fixture.transform);
@@ -267,7 +268,7 @@ public static class GameScene
         Host.Set(controller, "_dragLauncher", dragLauncher, "_lastHopeAction", Prefabs.LastHope, "_perfectLaunchAction", Prefabs.PerfectLaunch, "_carModelFixture", fixture,
             "_onReset", reset, "_onLaunched", launched);
         Host.Set(cameraController, "_horizontalFollowTransform", manager.transform, "_cameraDistanceCurve", B.Curve(0f, 20f, 100f, 150f), "_targetTransform", car.transform,
-            "_floorTransform", floor.transform, "_leftLimitTransform", B.Go("CameraLeftLimit").At(StartX, 0f).transform, "_targetViewportPosY", 0.2f);
+            "_floorTransform", floor.transform, "_leftLimitTransform", B.Go("CameraLeftLimit").At(StartX, 0f).transform, "_targetViewportPosY", 0.2f, "_smoothFollowYPosTime", 0.05f);
     }
 
     /// <summary>A panel whose PanelTransition shows and hides its content (built active or not; hideAtStart: hidden by its start trigger, after its texts woke).</summary>

@@ -4,14 +4,14 @@ using UnityEngine;
 
 public static class HumdingerPrefabs
 {
-    private static BaseAction _activation, _flame;
+    private static BaseAction _activation;
 
     public static void Create()
     {
         _activation = Log(Statistic.HumdingerActivations);
         var fx = B.Go("Flame");
         B.Mesh(fx, 0.5f, 0.5f, 1f);
-        _flame = B.Asset<CompoundAction>("ThrusterActivation", "_actions", new[] { _activation,
+        var flame = B.Asset<CompoundAction>("ThrusterActivation", "_actions", new[] { _activation,
             B.Asset<SpawnAction>("Flame", "_fx", Host.Prefab(fx), "_parent", SpawnActionParent.Source, "_poolSize", 2) });
         var explosion = B.Asset<SfxAction>("Explosion", "_audioClip", B.Clip("Explosion"));
         foreach (var p in Assets.Humdingers)
@@ -21,31 +21,31 @@ public static class HumdingerPrefabs
             switch (kind)
             {
                 case "Thrust":
-                    go = Make<ThrustHumdinger>(kind, 0.1f, true, "_activationAction", _flame, "_statsAction", Log(Statistic.ThrustTime),
+                    go = Make<ThrustHumdinger>(kind, 0.1f, true, "_activationAction", flame, "_statsAction", Log(Statistic.ThrustTime),
                         "_thrustForce", new Vector3(40f, 0f, 0f), "_energyUsePerSecond", 0.4f);
                     break;
                 case "Glide":
                     go = Make<GlideHumdinger>(kind, 0.1f, true, "_statsAction", Log(Statistic.GlideTime), "_energyUsePerSecond", 0.25f,
-                        "_angleBoost", B.Curve(-90f, 0.02f, 0f, 0f), "_lift", B.Curve(0f, 0f, 40f, 0.4f), "_angleLiftScale", B.Curve(-60f, 1f, 0f, 1f, 45f, 0f));
+                        "_angleBoost", B.Curve(-90f, 0.02f, 0f, 0f), "_lift", B.Curve(0f, 0f, 60f, 0.32f), "_angleLiftScale", B.Curve(-60f, 1f, 0f, 1f, 45f, 0f));
                     break;
                 case "Dive":
                     go = Make<DiveHumdinger>(kind, 1f, false, "_successfulDiveAction", Log(Statistic.SuccessfulDivesAnchor),
                         "_response", new BounceResponse { Bounce = 0f, Friction = 1f }, "_impulse", new Vector3(0f, -40f, 0f));
                     break;
                 case "Bounce":
-                    go = Make<BounceHumdinger>(kind, 0.34f, false, "_perfectBounceAction", Log(Statistic.SuccessfulBounces), "_airBounceAction", Log(Statistic.AirBounces),
+                    go = Make<BounceHumdinger>(kind, 0.33f, false, "_perfectBounceAction", Log(Statistic.SuccessfulBounces), "_airBounceAction", Log(Statistic.AirBounces),
                         "_bounceResponse", new BounceResponse { Bounce = 1f, Friction = 1f }, "_impulse", new Vector3(0f, 25f, 0f),
                         "_bonusBounceResponse", new BounceResponse { Bounce = 1.2f, Friction = 1f }, "_bonusImpulse", new Vector3(5f, 35f, 0f));
                     break;
                 case "JetEngine":
-                    go = Make<JetEngineHumdinger>(kind, 0.1f, true, "_activationAction", _flame, "_crashAction", explosion, "_jetForce", new Vector3(20f, 60f, 0f),
+                    go = Make<JetEngineHumdinger>(kind, 0.1f, true, "_activationAction", flame, "_crashAction", explosion, "_jetForce", new Vector3(20f, 60f, 0f),
                         "_heightLiftForceFactor", B.Curve(30f, 1f, 45f, 0f), "_energyUsePerSecond", 0.3f);
                     break;
                 case "ChineseRocket":
-                    go = Make<ChineseRocketHumdinger>(kind, 0.1f, true, "_activationAction", _flame, "_explodeAction", explosion, "_energyUsePerSecond", 0.3f);
+                    go = Make<ChineseRocketHumdinger>(kind, 0.1f, true, "_activationAction", flame, "_explodeAction", explosion, "_energyUsePerSecond", 0.3f);
                     break;
                 case "SpaceStationThruster":
-                    go = Make<SpaceStationThrusterHumdinger>(kind, 0.1f, true, "_activationAction", _flame, "_activationForce", new Vector3(0f, 10f, 0f),
+                    go = Make<SpaceStationThrusterHumdinger>(kind, 0.1f, true, "_activationAction", flame, "_activationForce", new Vector3(0f, 10f, 0f),
                         "_gravityEffectCurve", B.Curve(0f, 0.5f, 40f, 0f, 80f, -0.3f), "_energyUsePerSecond", 0.25f);
                     break;
                 default:

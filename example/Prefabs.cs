@@ -52,7 +52,7 @@ public static class Prefabs
         PerfectLaunch = All("PerfectLaunch", Sfx("PerfectLaunch"), Fx("Sparkle", SpawnActionParent.Target, 1f), shake);
         LastHope = All("LastHope", Bounce(1f, 1f, new Vector3(45f, 45f, 0f), false), Sfx("LastHopeBoost"), boom, shake);
         Landed = All("Landed", Log(Statistic.CarLanded), Sfx("Landed"));
-        Floor = All("Floor", Bounce(0.35f, 0.75f, Vector3.zero, true), Sfx("FloorHit"), Fx("Dust", SpawnActionParent.None, 0.5f));
+        Floor = All("Floor", Bounce(0.3f, 0.75f, Vector3.zero, true), Sfx("FloorHit"), Fx("Dust", SpawnActionParent.None, 0.5f));
         FloorCrash = All("FloorCrash", Damage(1), Sfx("FloorCrash"), shake);
         CrashedOnFloor = All("CrashedOnFloor", boom, Shake(0.5f, 4f), Sfx("Wreck"));
         Crashed = All("Crashed", Log(Statistic.CarCrashes), Spin(8f), Fx("Fire", SpawnActionParent.Target, 0f), Sfx("Crash"), B.Asset<FreezeAction>("Freeze", "_freezeTime", 0.15f));
@@ -64,7 +64,7 @@ public static class Prefabs
         var always = B.Asset<FixedRequirement>("Always", "_requirementIsMet", true);
         var blown = Log(Statistic.CaravanBlown);
         var hit = All("CaravanHit", blown, Damage(1), boom, B.Asset<RandomAction>("CaravanSfx", "_randomPairs", new[] { Pair("RandomPair", "Weight", 2, "Action", Sfx("CaravanHit1")), Pair("RandomPair", "Weight", 1, "Action", Sfx("CaravanHit2")) }));
-        var bounce = Bounce(0.35f, 0.8f, new Vector3(0f, 2f, 0f), true, falling);
+        var bounce = Bounce(0.3f, 0.8f, new Vector3(0f, 2f, 0f), true, falling);
         Func<string, BaseAction[], BaseAction> kind = (name, extra) => All(name, Append(extra, hit));
         var topAction = kind("StackedHit", new[] { bounce, Log(Statistic.AirCaravansBlown), Reward(1, 0) });
         var top = Caravan("StackedTop", topAction, 0f);

@@ -179,12 +179,11 @@ public abstract class TutorialSequence : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Waits until the statistic is logged again.
+	/// Waits until the statistic has been logged in this launch.
 	/// </summary>
 	protected IEnumerator WaitForStatistic(Statistic statistic)
 	{
-		int start = _gameState.GameStats.GetStatistic(statistic, Timeframe.InTotal);
-		while (_gameState.GameStats.GetStatistic(statistic, Timeframe.InTotal) <= start)
+		while (_gameState.GameStats.GetStatistic(statistic, Timeframe.InLaunch) == 0)
 		{
 			yield return null;
 		}
