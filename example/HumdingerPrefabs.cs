@@ -14,6 +14,7 @@ public static class HumdingerPrefabs
         var flame = B.Asset<CompoundAction>("ThrusterActivation", "_actions", new[] { _activation,
             B.Asset<SpawnAction>("Flame", "_fx", Host.Prefab(fx), "_parent", SpawnActionParent.Source, "_poolSize", 2) });
         var explosion = B.Asset<SfxAction>("Explosion", "_audioClip", B.Clip("Explosion"));
+        var thrustTime = Log(Statistic.ThrustTime);
         foreach (var p in Assets.Humdingers)
         {
             var kind = p.PrefabName.Substring(p.PrefabName.IndexOf('/') + 1);
@@ -21,7 +22,7 @@ public static class HumdingerPrefabs
             switch (kind)
             {
                 case "Thrust":
-                    go = Make<ThrustHumdinger>(kind, 0.1f, true, "_activationAction", flame, "_statsAction", Log(Statistic.ThrustTime),
+                    go = Make<ThrustHumdinger>(kind, 0.1f, true, "_activationAction", flame, "_statsAction", thrustTime,
                         "_thrustForce", new Vector3(40f, 0f, 0f), "_energyUsePerSecond", 0.4f);
                     break;
                 case "Glide":
@@ -38,14 +39,14 @@ public static class HumdingerPrefabs
                         "_bonusBounceResponse", new BounceResponse { Bounce = 1.2f, Friction = 1f }, "_bonusImpulse", new Vector3(5f, 35f, 0f));
                     break;
                 case "JetEngine":
-                    go = Make<JetEngineHumdinger>(kind, 0.1f, true, "_activationAction", flame, "_crashAction", explosion, "_jetForce", new Vector3(20f, 60f, 0f),
+                    go = Make<JetEngineHumdinger>(kind, 0.1f, true, "_activationAction", flame, "_statsAction", thrustTime, "_crashAction", explosion, "_jetForce", new Vector3(20f, 60f, 0f),
                         "_heightLiftForceFactor", B.Curve(30f, 1f, 45f, 0f), "_energyUsePerSecond", 0.3f);
                     break;
                 case "ChineseRocket":
-                    go = Make<ChineseRocketHumdinger>(kind, 0.1f, true, "_activationAction", flame, "_explodeAction", explosion, "_energyUsePerSecond", 0.3f);
+                    go = Make<ChineseRocketHumdinger>(kind, 0.1f, true, "_activationAction", flame, "_statsAction", thrustTime, "_explodeAction", explosion, "_energyUsePerSecond", 0.3f);
                     break;
                 case "SpaceStationThruster":
-                    go = Make<SpaceStationThrusterHumdinger>(kind, 0.1f, true, "_activationAction", flame, "_activationForce", new Vector3(0f, 10f, 0f),
+                    go = Make<SpaceStationThrusterHumdinger>(kind, 0.1f, true, "_activationAction", flame, "_statsAction", thrustTime, "_activationForce", new Vector3(0f, 10f, 0f),
                         "_gravityEffectCurve", B.Curve(0f, 0.5f, 40f, 0f, 80f, -0.3f), "_energyUsePerSecond", 0.25f);
                     break;
                 default:
