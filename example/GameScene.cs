@@ -257,7 +257,8 @@ public static class GameScene
             "_carCollider", collider, "_onLanding", landing, "_landedEventDelay", 0.5f);
         B.On(physics.OnLanded, (UnityAction)gameOver.HandleGameOver, (UnityAction)ads.RegisterCarLanding);
         Host.Set(health, "_gameState", state, "_crashedAction", Prefabs.Crashed, "_healthWarningAction", Prefabs.HealthWarning, "_onCrashed", Common.Event(carAnimator.TriggerCrashed));
-        car.Add<CarSpin>("_spinTransform", fixture.transform);
+        var spin = car.Add<CarSpin>("_spinTransform", fixture.transform);
+        B.Ui("SpinPad", null).At(StartX, 0f).Add<CarSpinControl>("_carSpin", spin);
         car.Add<TripMeter>("_gameStats", Assets.GameStats, "_text", distance);
         Host.Set(humdingers, "_fullscreenInputHandler", input, "_gameState", state, "_actionContext", context, "_humdingerEnergyUI", energyUI,
             "_caravanCrashDetection", crashDetection, "_carPhysics", physics);
