@@ -135,7 +135,7 @@ public static class Assets
         {
             // The first is met by any launch, so the menu's workshop button shows after the first run.
             Challenge("challengelaunch", Value(50), Stat(Statistic.CarsLaunched, 1, Timeframe.InChallenge)),
-            Challenge("challengedistance", Value(100, 10f), B.Asset<DynamicStatCondition>("Distance", "_statistic", Statistic.DistanceTravelled, "_value", 100, "_statValue", Value(100, 20f))),
+            Challenge("challengedistance", Value(100, 10f), B.Asset<DynamicStatCondition>("Distance", "_statistic", Statistic.DistanceTravelled, "_timeframe", Timeframe.InLaunch, "_value", 100, "_statValue", Value(100, 20f))),
             Challenge("challengebuycar", Value(150), B.Asset<CarCondition>("CarCondition", "_car", Cars[1])),
             Challenge("challengeupgrade", Value(150), B.Asset<PerformanceCondition>("PerformanceCondition", "_performance", Performance.Acceleration, "_value", 2)),
             Challenge("challengelight", Value(200), B.Asset<CarWeightCondition>("CarWeightCondition", "_weight", CarWeight.Light), Stat(Statistic.CaravanBlown, 5)),
@@ -144,11 +144,11 @@ public static class Assets
             Challenge("challengeequip", Value(250), Humdinger<HumdingerEquippedCondition>(0), Stat(Statistic.HumdingerActivations, 3)),
             Challenge("challengethrust", Value(300, 25f), B.Asset<HumdingerTypeCondition>("HumdingerTypeCondition", "_category", Category.Thrusting),
                 B.Asset<HumdingerBasedStatCondition>("ThrustStat", "_humdingers", thrusters, "_statistics", new[] { Statistic.ThrustTime, Statistic.ThrustTime, Statistic.ThrustTime, Statistic.ThrustTime },
-                    "_statMeasuringUnits", StatMeasuringUnits.Milliseconds, "_value", 3000, "_statValue", Value(3000, 500f))),
+                    "_statMeasuringUnits", StatMeasuringUnits.Milliseconds, "_timeframe", Timeframe.InLaunch, "_value", 3000, "_statValue", Value(3000, 500f))),
             B.Asset<RandomChallenge>("RandomChallenge", "_challenges", new[]
             {
                 Challenge("challengerandomstat", Value(300, 25f), B.Asset<RandomStatCondition>("RandomStat", "_potentialStatistics", new[] { Statistic.IronCaravansHit, Statistic.GoldCaravansHit, Statistic.GemCaravansHit },
-                    "_value", 3, "_statValue", Value(3, 0.2f))),
+                    "_timeframe", Timeframe.InLaunch, "_value", 3, "_statValue", Value(3, 0.2f))),
                 Challenge("challengerandomown", Value(400), B.Asset<RandomHumdingerCondition>("RandomHumdinger", "_humdingers", Humdingers)),
                 Challenge("challengerandomequip", Value(300, 25f), B.Asset<RandomHumdingerEquippedCondition>("RandomHumdingerEquipped", "_humdingers", Humdingers), Stat(Statistic.CarsLaunched, 1, Timeframe.InChallenge)),
             }),

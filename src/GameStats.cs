@@ -16,7 +16,7 @@ public struct StatEntry
         }
         set
         {
-            Max = Mathf.Max(_value, Max);
+            Max = Mathf.Max(value, Max);
             _value = value;
         }
     }

@@ -16,6 +16,13 @@ public abstract class GameTest : IDisposable
     protected readonly List<string> Exceptions = new List<string>();
     protected readonly List<string> Log = new List<string>();
 
+    // TimeUtils keeps the physics step it first sees for the whole process; the tests share one
+    // process, so it starts once, at the engine's default step.
+    static GameTest()
+    {
+        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TimeUtils).TypeHandle);
+    }
+
     protected GameTest()
     {
         Host.LogToConsole = false;
