@@ -37,12 +37,6 @@ public static class Common
 
     public static TextLocalizer Label(string name, Transform parent, string tag) { return Label<TextLocalizer>(name, parent, tag); }
 
-    /// <summary>The audio toggle kind (the class's private AudioToggleType: 0 music, 1 sound).</summary>
-    public static object AudioType<T>(int value)
-    {
-        return System.Enum.ToObject(typeof(T).GetNestedType("AudioToggleType", System.Reflection.BindingFlags.NonPublic), value);
-    }
-
     /// <summary>The wallet's coins and gems (WalletContentsText with CoinsText and GemsText).</summary>
     public static WalletContentsText Wallet(Transform parent)
     {

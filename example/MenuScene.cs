@@ -67,7 +67,7 @@ public static class MenuScene
     {
         var toggle = B.Toggle(name, parent, true);
         toggle.gameObject.Add<ButtonSfx>("_sfx", Assets.ClickSfx);
-        toggle.gameObject.Add<InitialAudioToggleState>("_audioToggleType", Common.AudioType<InitialAudioToggleState>(type));
+        toggle.gameObject.Add<InitialAudioToggleState>("_audioToggleType", type);
         toggle.gameObject.Add<ToggleOffGraphic>().offGraphic = B.Ui(name.Replace("Toggle", "Off"), toggle.transform).Add<Image>();
         B.On(toggle.onValueChanged, set);
     }

@@ -62,7 +62,7 @@ public static class StoreScene
     private static void AudioButton(string name, Transform parent, int type)
     {
         var button = Common.Button(name, parent);
-        var toggle = button.gameObject.Add<AudioToggleButton>("_audioToggleType", Common.AudioType<AudioToggleButton>(type), "_image", button.gameObject.Add<Image>(),
+        var toggle = button.gameObject.Add<AudioToggleButton>("_audioToggleType", type, "_image", button.gameObject.Add<Image>(),
             "_onImage", Sprite.Create(null, new Rect(0f, 0f, 96f, 96f), new Vector2(0.5f, 0.5f)), "_offImage", Sprite.Create(null, new Rect(0f, 0f, 96f, 80f), new Vector2(0.5f, 0.5f)));
         B.On(button.onClick, type == 0 ? (UnityAction)toggle.ToggleMusic : toggle.ToggleSfx);
     }

@@ -92,7 +92,6 @@ namespace UnityEngine
 
         public void SetAsFirstSibling() { var s = Siblings; s.Remove(this); s.Insert(0, this); }
         public void SetAsLastSibling() { var s = Siblings; s.Remove(this); s.Add(this); }
-        public int GetSiblingIndex() { return Siblings.IndexOf(this); }
 
         public Transform Find(string name)
         {
@@ -149,11 +148,8 @@ namespace UnityEngine
 
     public sealed class RectTransform : Transform
     {
-        [SerializeField] private Vector2 m_anchoredPosition;
         [SerializeField] private Vector2 m_sizeDelta = new Vector2(100f, 100f);
 
-        public Vector2 anchoredPosition { get { return m_anchoredPosition; } set { m_anchoredPosition = value; } }
         public Vector2 sizeDelta { get { return m_sizeDelta; } set { m_sizeDelta = value; } }
-        public Rect rect { get { return new Rect(-m_sizeDelta.x / 2f, -m_sizeDelta.y / 2f, m_sizeDelta.x, m_sizeDelta.y); } }
     }
 }
