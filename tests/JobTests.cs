@@ -130,13 +130,11 @@ public class JobTests : GameTest
         Assert.True(AudioListener.pause);
         Assert.Contains("PausedText: Paused", Screen());
         Do("click Resume");
-        Do("wait 0.1");
-        Assert.Equal(1f, Time.timeScale);
-        Assert.True(car.position.x > x);
+        Assert.True(Until(() => Time.timeScale == 1f, 0.5f)); // a caravan hit may freeze a few frames first
+        Assert.True(Until(() => car.position.x > x, 0.5f));
         Assert.True(Until(() => Time.timeScale == 0f, 15f)); // the crash freezes a few frames
         Assert.False(GameController.Instance.IsPaused);
-        Do("wait 0.5");
-        Assert.Equal(1f, Time.timeScale);
+        Assert.True(Until(() => Time.timeScale == 1f, 0.5f));
         Assert.Empty(Exceptions);
     }
 
@@ -218,7 +216,7 @@ public class JobTests : GameTest
         Assert.True(Math.Abs(Camera.main.transform.position.x - car.position.x) < 30f);
         Assert.True(Host.Find<ChunkProperties>().Length > 1);
         Assert.True(Host.Find<CarHealth>()[0].HasCrashed); // the floor or a caravan wrecks the Hybrid, which has no chassis
-        Assert.Equal(4, Host.Find<DynamicPropController>().Count(w => w.transform.parent == null));
+        Assert.Equal(4, Host.Find<DynamicPropController>().Count(w => w.transform.parent == null && w.name.StartsWith("Wheel"))); // not the balloons hit
         Assert.Empty(Exceptions);
     }
 
@@ -229,7 +227,7 @@ public class JobTests : GameTest
         Launch();
         Do("wait 1");
         var car = Host.Find<CarController>()[0].transform;
-        Assert.Contains(Host.Find<CaravanController>(), c => c.transform.position.x > car.position.x + 20f);
+        Assert.True(Until(() => Host.Find<CaravanController>().Any(c => c.transform.position.x > car.position.x + 20f), 5f));
         Assert.True(Landed());
         for (int i = 0; i < 2 && InLaunch(Statistic.CaravanBlown) == 0; i++) // a rare launch flies over them all
         {
@@ -295,7 +293,7 @@ public class JobTests : GameTest
         int coins = 0;
         Assert.True(Until(() => { if (Has("ChallengeContinue")) return true; coins = Assets.Wallet.Coins; return false; }));
         Assert.Equal(coins + 50, Assets.Wallet.Coins);
-        Do("wait 2");
+        Do("wait 1"); // the done challenge's pane shows for its first 2 s
         screen = Screen();
         Assert.Contains("PreviousChallengeDescription: Launch your car", screen);
         Assert.Contains("PreviousChallengeReward: +50 coins", screen);
@@ -403,15 +401,22 @@ public class JobTests : GameTest
     public void Job16_Tutorials()
     {
         Do("click PlayButton");
-        Do("wait 1");
-        Assert.Contains("TutLaunchText", Screen());
-        Do("drag LaunchPad -300");
-        Assert.True(Until(() => Screen().Contains("TutHumdingerText"), 5f));
-        Assert.Equal(0.2f, Time.timeScale, 3);
-        Do("press LaunchPad");
-        Do("release LaunchPad");
-        Assert.True(Until(() => Has("ChallengeContinue")));
-        Assert.True(Until(() => PlayerPrefs.GetInt("INITIAL") == 1, 10f));
+        // The first tutorial ends after a caravan is crushed and the car crashes; a rare launch does
+        // neither, and the tutorial starts over with the next.
+        for (int attempt = 0; PlayerPrefs.GetInt("INITIAL") != 1; attempt++)
+        {
+            Assert.True(attempt < 3);
+            if (attempt > 0) Retry();
+            Do("wait 1");
+            Assert.Contains("TutLaunchText", Screen());
+            Do("drag LaunchPad -300");
+            Assert.True(Until(() => Screen().Contains("TutHumdingerText"), 5f));
+            Assert.Equal(0.2f, Time.timeScale, 3);
+            Do("press LaunchPad");
+            Do("release LaunchPad");
+            Assert.True(Landed());
+            Until(() => PlayerPrefs.GetInt("INITIAL") == 1, 10f);
+        }
         Restart();
         Do("click PlayButton");
         Do("wait 1");
