@@ -78,6 +78,12 @@ public static class B
     /// <summary>Wires a listener with a fixed argument (e.g. SetActive(false)).</summary>
     public static void On<T>(UnityEventBase evt, UnityAction<T> call, T argument) { evt.AddPersistentListener(call, argument); }
 
+    /// <summary>A bool property's setter, as the editor wires one to an event.</summary>
+    public static UnityAction<bool> Setter(object target, string property)
+    {
+        return (UnityAction<bool>)Delegate.CreateDelegate(typeof(UnityAction<bool>), target, "set_" + property);
+    }
+
     /// <summary>A curve through (time, value) pairs, straight between keys.</summary>
     public static AnimationCurve Curve(params float[] timesAndValues)
     {

@@ -17,7 +17,7 @@ public static class GameScene
         var state = Assets.GameState;
         UnityEvent paused = new UnityEvent(), resumed = new UnityEvent();
         var container = Common.Container(paused, resumed);
-        var setPaused = Setter(container, "IsPaused");
+        var setPaused = B.Setter(container, "IsPaused");
         var ads = B.Go("Ads").Add<AdsSessionManager>();
 
         // The camera keeps the floor low and the car a quarter in; it pushes the caravan spawn manager along.
@@ -264,8 +264,8 @@ public static class GameScene
             "_caravanCrashDetection", crashDetection, "_carPhysics", physics);
         // The launcher lets go of the car once it flies, and takes it back to the start on a reset.
         UnityEvent reset = Common.Event(spawnManager.OnReset, relay.OnReset, carAnimator.TriggerReset), launched = Common.Event(state.Launched, relay.StartChunkSpawning, ads.RegisterCarLaunch);
-        B.On<bool>(reset, Setter(dragLauncher, "enabled"), true);
-        B.On<bool>(launched, Setter(dragLauncher, "enabled"), false);
+        B.On<bool>(reset, B.Setter(dragLauncher, "enabled"), true);
+        B.On<bool>(launched, B.Setter(dragLauncher, "enabled"), false);
         Host.Set(controller, "_dragLauncher", dragLauncher, "_lastHopeAction", Prefabs.LastHope, "_perfectLaunchAction", Prefabs.PerfectLaunch, "_carModelFixture", fixture,
             "_onReset", reset, "_onLaunched", launched);
         Host.Set(cameraController, "_horizontalFollowTransform", manager.transform, "_cameraDistanceCurve", B.Curve(0f, 20f, 100f, 150f), "_targetTransform", car.transform,
@@ -284,12 +284,6 @@ public static class GameScene
         var hide = new UnityEvent();
         B.On<bool>(hide, box.SetActive, false);
         return go.Add<PanelTransition>("_startTrigger", hideAtStart ? PanelTransition.PanelTransitionTrigger.Hide : PanelTransition.PanelTransitionTrigger.None, "_onShow", show, "_onHide", hide);
-    }
-
-    /// <summary>A bool property's setter, as the editor wires one to an event.</summary>
-    private static UnityAction<bool> Setter(object target, string property)
-    {
-        return (UnityAction<bool>)Delegate.CreateDelegate(typeof(UnityAction<bool>), target, "set_" + property);
     }
 
     /// <summary>A tutorial panel with its text, tagged by its name.</summary>

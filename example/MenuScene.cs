@@ -30,8 +30,8 @@ public static class MenuScene
         Common.Button("HumdingerWorkshopButton", workshops.transform, container.OpenWorkshopHumdingerScene);
         canvas.Add<Menu>("_gameState", Assets.GameState, "_workshopMenu", workshops);
 
-        AudioToggle("MusicToggle", ui, 0, v => container.IsMusicEnabled = v);
-        AudioToggle("SfxToggle", ui, 1, v => container.AreSfxEnabled = v);
+        AudioToggle("MusicToggle", ui, 0, B.Setter(container, "IsMusicEnabled"));
+        AudioToggle("SfxToggle", ui, 1, B.Setter(container, "AreSfxEnabled"));
         Common.Wallet(ui);
 
         var nested = B.Ui("ChallengeCanvas", ui);

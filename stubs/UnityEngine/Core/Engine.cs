@@ -76,11 +76,6 @@ namespace UnityEngine
             else ActivateTree(go);
         }
 
-        internal static void Activate(GameObject go, Component added)
-        {
-            if (added is Behaviour b) Activate(go, b);
-        }
-
         private static void ActivateTree(GameObject go)
         {
             foreach (var c in go.m_components.ToArray())
@@ -154,7 +149,7 @@ namespace UnityEngine
             var held = s_heldScriptables.ToArray();
             s_heldScriptables.Clear();
             foreach (var so in held) EnableScriptable(so);
-            foreach (var t in RootTransforms.ToArray()) Activate(t.gameObject, (Behaviour)null);
+            foreach (var t in RootTransforms.ToArray()) Activate(t.gameObject, null);
         }
 
         private static void RunStarts()

@@ -64,7 +64,7 @@ namespace UnityEngine
                     if (req != null && GetComponent(req) == null) AddComponent(req);
             var c = AddRaw(type);
             Serializer.FillDefaults(c);
-            Engine.Activate(this, c);
+            if (c is Behaviour b) Engine.Activate(this, b);
             return c;
         }
 

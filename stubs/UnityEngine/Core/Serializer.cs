@@ -117,7 +117,7 @@ namespace UnityEngine
             root.name = go.name + "(Clone)";
             if (position.HasValue) root.transform.position = position.Value;
             if (rotation.HasValue) root.transform.rotation = rotation.Value;
-            Engine.Activate(root, (Behaviour)null);
+            Engine.Activate(root, null);
             return (Object)map[original];
         }
 
