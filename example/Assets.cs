@@ -59,7 +59,7 @@ public static class Assets
         Humdingers = new HumdingerProperties[Kinds.Length];
         for (int i = 0; i < Kinds.Length; i++)
             Humdingers[i] = B.Asset<HumdingerProperties>(Kinds[i], "PrefabName", "Humdingers/" + Kinds[i], "Name", "[hum" + Kinds[i].ToLower() + "]",
-                "Category", Categories[i], "CoinCost", 500 * i, "GemCost", i > 4 ? 10 : 0, "IsPurchased", i == 3, "Level", 1 + i % 3,
+                "Description", "[hum" + Kinds[i].ToLower() + "desc]", "Category", Categories[i], "CoinCost", 500 * i, "GemCost", i > 4 ? 10 : 0, "IsPurchased", i == 3, "Level", 1 + i % 3,
                 "FixturePoint", i == 2 ? CarFixturePoint.FixtureAnchor : i == 1 ? CarFixturePoint.FixtureRoof : CarFixturePoint.FixtureTail);
         GameState = B.Asset<GameState>("GameState", "_wallet", Wallet, "_gameStats", GameStats, "_carProperties", Cars, "_humdingerProperties", Humdingers);
         ChallengeList = CreateChallenges();

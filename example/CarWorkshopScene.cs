@@ -81,29 +81,8 @@ public static class CarWorkshopScene
             "_applyButton", apply, "_descriptionLabel", B.Ui("TuningDescription", active.transform), "_pipMeterNormal", Pips("TuningPipsNormal", normal.transform),
             "_pipMeterActive", Pips("TuningPips", active.transform), "_pointMeter", Common.Label("TuningPoints", active.transform, "[workshoppoints]").gameObject.Add<PointMeter>());
 
-        // The store alert, with the rewarded videos that pay coins.
-        var blocker = B.Ui("StoreAlertBlocker", ui).Add<PanelTransition>();
-        GameObject content;
-        var alert = Panel("StoreAlert", ui, out content);
-        var storeAlert = alert.gameObject.Add<StoreAlertPanel>();
-        var background = content.Add<Image>();
-        Common.Label("StoreAlertText", content.transform, "[workshopalert]");
-        var video = B.Ui("VideoOffer", content.transform);
-        Common.Label("VideoOfferText", video.transform, "[workshopvideo]");
-        var rewarded = alert.gameObject.Add<RewardedVideoAd>("_wallet", Assets.Wallet, "_onShowedAd", Common.Event(storeAlert.Hide));
-        Common.Button("WatchVideo", video.transform, rewarded.ShowVideo);
-        var fuseReward = new RewardedEvent();
-        B.On<int>(fuseReward, Assets.Wallet.AddCoins, 100);
-        var adShown = new Button.ButtonClickedEvent();
-        B.On(adShown, (UnityAction)storeAlert.Hide);
-        var fuseButton = B.Ui("WatchFuseVideo", video.transform).Add<AdButton>("_onClick", adShown);
-        alert.gameObject.Add<FuseRewardedAd>("_adButtons", new[] { fuseButton }, "_zone", Assets.RewardedZone, "_onRewardedComplete", fuseReward);
-        Common.Button("StoreAlertStore", content.transform, container.OpenStoreScene);
-        Common.Button("StoreAlertClose", content.transform, storeAlert.Hide);
+        var storeAlert = StoreAlert(ui, container, coinTexts, gemTexts);
         Host.Set(points, "_storeAlertPanel", storeAlert);
-        Host.Set(storeAlert, "_panelTransition", alert, "_blockerPanelTransition", blocker, "_rewardedVideoAd", rewarded, "_videoAdPanel", video,
-            "_alertPanelTransform", alert.transform, "_defaulPriceColorSet", Assets.PriceColors, "_insufficientPriceColorSet", Assets.PriceColorsShort,
-            "_coinTexts", coinTexts.ToArray(), "_gemsTexts", gemTexts.ToArray(), "_backgroundImages", new[] { background });
 
         Common.Button("MenuButton", ui, container.OpenMenuScene);
         Common.Button("PlayButton", ui, container.OpenGameScene);
@@ -123,6 +102,33 @@ public static class CarWorkshopScene
 
         Host.Set(workshop, "_gameState", state, "_carLoader", loader, "_storeAlertPanel", storeAlert, "_pointCosts", Assets.PointCosts, "_nameText", carName,
             "_weightClass", weight, "_price", price, "_buyPanel", buyPanel, "_upgradePanel", upgrade, "_performancePanes", panes);
+    }
+
+    /// <summary>The store alert, with the rewarded videos that pay coins (both workshops).</summary>
+    public static StoreAlertPanel StoreAlert(Transform ui, GameControllerContainer container, List<Text> coinTexts, List<Text> gemTexts)
+    {
+        var blocker = B.Ui("StoreAlertBlocker", ui).Add<PanelTransition>();
+        GameObject content;
+        var alert = Panel("StoreAlert", ui, out content);
+        var storeAlert = alert.gameObject.Add<StoreAlertPanel>();
+        var background = content.Add<Image>();
+        Common.Label("StoreAlertText", content.transform, "[workshopalert]");
+        var video = B.Ui("VideoOffer", content.transform);
+        Common.Label("VideoOfferText", video.transform, "[workshopvideo]");
+        var rewarded = alert.gameObject.Add<RewardedVideoAd>("_wallet", Assets.Wallet, "_onShowedAd", Common.Event(storeAlert.Hide));
+        Common.Button("WatchVideo", video.transform, rewarded.ShowVideo);
+        var fuseReward = new RewardedEvent();
+        B.On<int>(fuseReward, Assets.Wallet.AddCoins, 100);
+        var adShown = new Button.ButtonClickedEvent();
+        B.On(adShown, (UnityAction)storeAlert.Hide);
+        var fuseButton = B.Ui("WatchFuseVideo", video.transform).Add<AdButton>("_onClick", adShown);
+        alert.gameObject.Add<FuseRewardedAd>("_adButtons", new[] { fuseButton }, "_zone", Assets.RewardedZone, "_onRewardedComplete", fuseReward);
+        Common.Button("StoreAlertStore", content.transform, container.OpenStoreScene);
+        Common.Button("StoreAlertClose", content.transform, storeAlert.Hide);
+        Host.Set(storeAlert, "_panelTransition", alert, "_blockerPanelTransition", blocker, "_rewardedVideoAd", rewarded, "_videoAdPanel", video,
+            "_alertPanelTransform", alert.transform, "_defaulPriceColorSet", Assets.PriceColors, "_insufficientPriceColorSet", Assets.PriceColorsShort,
+            "_coinTexts", coinTexts.ToArray(), "_gemsTexts", gemTexts.ToArray(), "_backgroundImages", new[] { background });
+        return storeAlert;
     }
 
     private static UnityEvent Ev<T>(UnityAction<T> call, T argument)
@@ -150,7 +156,7 @@ public static class CarWorkshopScene
         return panel;
     }
 
-    private static Price Price(string name, Transform parent, List<Text> coinTexts, List<Text> gemTexts)
+    public static Price Price(string name, Transform parent, List<Text> coinTexts, List<Text> gemTexts)
     {
         var go = B.Ui(name, parent);
         var coins = B.Ui(name + "CoinPanel", go.transform);

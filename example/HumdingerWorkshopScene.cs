@@ -1,8 +1,11 @@
 // The HumdingerWorkshopScene, built in code: the current car with the equipped humdinger on its
 // fixture, turned to show it (HumdingerLoader, HumdingerWorkshopCarPosition), a toggle that shows or
-// hides them (HumdingerSelector), the wallet and the buttons back and to the game.
+// hides them (HumdingerSelector), the wallet, the arrows, name, description, price and buy button
+// (HumdingerWorkshop), the store alert and the buttons back and to the game.
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.UI;
 
 public static class HumdingerWorkshopScene
 {
@@ -30,6 +33,16 @@ public static class HumdingerWorkshopScene
 
         var ui = B.Ui("HumdingerCanvas", null).Add<Canvas>().transform;
         Common.Wallet(ui);
+        var workshop = B.Go("HumdingerWorkshop").Add<HumdingerWorkshop>();
+        Common.Button("LeftArrow", ui, workshop.SelectPreviousHumdinger);
+        Common.Button("RightArrow", ui, workshop.SelectNextHumdinger);
+        var coinTexts = new List<Text>();
+        var gemTexts = new List<Text>();
+        var buyPanel = B.Ui("BuyPanel", ui);
+        var price = CarWorkshopScene.Price("HumdingerPrice", buyPanel.transform, coinTexts, gemTexts);
+        Common.Button("BuyHumdinger", buyPanel.transform, workshop.BuySelectedHumdinger);
+        Host.Set(workshop, "_gameState", Assets.GameState, "_humdingerLoader", loader, "_storeAlertPanel", CarWorkshopScene.StoreAlert(ui, container, coinTexts, gemTexts),
+            "_nameText", B.Text("HumdingerName", ui), "_descriptionText", B.Text("HumdingerDescription", ui), "_price", price, "_buyPanel", buyPanel);
         var selector = ui.gameObject.Add<HumdingerSelector>("_humdinger", loader);
         var toggle = B.Toggle("HumdingerToggle", ui, true);
         B.On(toggle.onValueChanged, (UnityAction<bool>)selector.SetHumdingerActive);

@@ -385,15 +385,55 @@ public class JobTests : GameTest
     [Fact]
     public void Job15_HumdingerWorkshop()
     {
-        Assets.GameState.CurrentHumdingerIndex = 1;
         Played();
         Do("click HumdingerWorkshopButton");
         Do("wait 1");
-        var humdinger = Host.Find<GlideHumdinger>().Single().transform;
-        Assert.Equal("FixtureRoof", humdinger.parent.name);
-        Assert.Equal(Quaternion.Euler(-60f, 0f, 0f), humdinger.parent.parent.localRotation);
+        Assert.Contains("HumdingerName: Starter Rocket", Screen());
+        Do("click RightArrow");
+        Assert.Contains("HumdingerName: Spring", Screen());
+        Assert.Contains("HumdingerPriceCoins: 2000", Screen());
+        var humdinger = Host.Find<BounceHumdinger>().Single().transform;
+        Assert.Equal("FixtureTail", humdinger.parent.name);
+        Assert.Equal(Quaternion.Euler(0f, -30f, 0f), humdinger.parent.parent.localRotation);
+        Do("click BuyHumdinger");
+        Assert.Contains("<StoreAlertStore>", Screen());
+        Assert.Equal(0, Assets.Wallet.Coins);
+        Assert.Equal(3, Assets.GameState.CurrentHumdingerIndex);
+        Do("click StoreAlertClose");
+        Assets.Wallet.AddCoins(2500);
+        Do("click BuyHumdinger");
+        Assert.Equal(500, Assets.Wallet.Coins);
+        Assert.Equal(4, Assets.GameState.CurrentHumdingerIndex);
+        Assert.DoesNotContain("<BuyHumdinger>", Screen());
         Do("toggle HumdingerToggle");
-        Assert.Empty(Host.Find<GlideHumdinger>());
+        Assert.Empty(Host.Find<BounceHumdinger>());
+        Do("click BackButton");
+        Do("wait 1");
+        Restart();
+        Assert.True(Assets.Humdingers[4].IsPurchased);
+        Assert.Equal(4, Assets.GameState.CurrentHumdingerIndex);
+        Assert.Empty(Exceptions);
+    }
+
+    [Fact]
+    public void Job16_HumdingerTutorialAfterEquippingInTheWorkshop()
+    {
+        PlayerPrefs.SetInt("TUTORIAL_PHASE", 1);
+        Played();
+        Do("click HumdingerWorkshopButton");
+        Do("wait 1");
+        for (int i = 0; i < 3; i++) Do("click LeftArrow");
+        Do("click BuyHumdinger");
+        Assert.Equal(0, Assets.GameState.CurrentHumdingerIndex);
+        Do("click PlayButton");
+        Do("wait 1");
+        Assert.Contains("TutThrustIntroText", Screen());
+        Do("drag LaunchPad -300");
+        Assert.True(Until(() => Screen().Contains("TutThrustActivateText"), 5f));
+        Do("press LaunchPad");
+        Assert.True(Until(() => Screen().Contains("TutThrustSuccessText"), 5f));
+        Do("release LaunchPad");
+        Assert.True(Until(() => PlayerPrefs.GetInt("THRUSTTOPGRADE") == 1, 10f));
         Assert.Empty(Exceptions);
     }
 
