@@ -1,6 +1,6 @@
 // The CarWorkshopScene, built in code: the car (drag to turn it), the wallet, the arrows, name,
-// weight, price and buy button, the four performance panes with the points pane, the tuning row, the
-// store alert with its video offers, the buy-car tutorial and the buttons to the other scenes.
+// weight, price and buy button, the four performance panes with the points pane, the store alert
+// with its video offers, the buy-car tutorial and the buttons to the other scenes.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
@@ -61,25 +61,6 @@ public static class CarWorkshopScene
         B.On<bool>(Common.Button("PointsDone", popup.transform).onClick, points.Open, false);
         Host.Set(points, "_gameState", state, "_carWorkshop", workshop, "_pane", popup, "_backgroundBlocker", B.Ui("PointsBlocker", ui).Add<PanelTransition>(),
             "_pointsCosts", Assets.PointCosts, "_infos", infos, "_onApply", Common.Event(workshop.ResetPerformancePanes));
-
-        // The tuning row: plus and minus move points between its pip meter and the point meter.
-        var row = B.Ui("TuningRow", upgrade.transform);
-        row.Add<LayoutElement>();
-        var tuning = row.Add<PipMeterPane>();
-        var active = B.Ui("TuningActive", row.transform, false);
-        var tune = Common.Button("Tune", row.transform);
-        B.On<bool>(tune.onClick, tuning.OpenPane, true);
-        B.On<int>(tune.onClick, tuning.Change, 0);
-        var apply = Common.Button("TuneApply", active.transform, tuning.Apply);
-        B.On<bool>(apply.onClick, tuning.OpenPane, false);
-        var minus = Common.Button("TuneMinus", active.transform);
-        B.On<int>(minus.onClick, tuning.Change, -1);
-        var plus = Common.Button("TunePlus", active.transform);
-        B.On<int>(plus.onClick, tuning.Change, 1);
-        var normal = B.Ui("TuningNormal", row.transform);
-        Host.Set(tuning, "_normalPanel", normal, "_activePanel", active, "_tuneButton", tune, "_minusButton", minus, "_plusButton", plus,
-            "_applyButton", apply, "_descriptionLabel", B.Ui("TuningDescription", active.transform), "_pipMeterNormal", Pips("TuningPipsNormal", normal.transform),
-            "_pipMeterActive", Pips("TuningPips", active.transform), "_pointMeter", Common.Label("TuningPoints", active.transform, "[workshoppoints]").gameObject.Add<PointMeter>());
 
         var storeAlert = StoreAlert(ui, container, coinTexts, gemTexts);
         Host.Set(points, "_storeAlertPanel", storeAlert);
@@ -166,13 +147,5 @@ public static class CarWorkshopScene
         coinTexts.Add(coinText.GetComponent<Text>());
         gemTexts.Add(gemText.GetComponent<Text>());
         return go.Add<Price>("_coinPanel", coins, "_gemsPanel", gems, "_coinText", coinText, "_gemsText", gemText);
-    }
-
-    private static PipMeter Pips(string name, Transform parent)
-    {
-        var go = B.Ui(name, parent);
-        var pips = new Image[5];
-        for (int i = 0; i < pips.Length; i++) pips[i] = B.Ui("Pip", go.transform).Add<Image>();
-        return go.Add<PipMeter>("_pips", pips);
     }
 }

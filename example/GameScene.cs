@@ -86,6 +86,7 @@ public static class GameScene
             "_draglimitPositionTransform", point("DragLimit", StartX - 8f, 0f), "_launchPositionTransform", point("LaunchPosition", -10f, 0f),
             "_rampStartPositionTransform", point("RampStart", -8f, 0.5f), "_rampTransform", ramp, "_rampRotation", rampRotation,
             "_accelerationBonus", B.Curve(0f, 1f, 10f, 1.5f), "_angleBonus", B.Curve(0f, 0f, 36f, 0f, 40f, 15f, 44f, 0f, 90f, 0f), "_launchForce", B.Curve(0f, 35f, 1f, 105f), "_onLaunch", launchEvent);
+        dragLauncher.enabled = false; // enabled by the car's reset
 
         // The car: its model loads into ModelFixture (humdinger first), whose collider meets the caravans.
         var car = B.Go("Car").At(StartX, 0f);
@@ -156,7 +157,7 @@ public static class GameScene
 
         // Game over: the tally, the best, retry or workshop (after an interstitial every n-th launch), share, double the coins.
         Transform g;
-        var gameOverPanel = Panel("GameOverPanel", ui, false, false, out g, hud.Hide);
+        var gameOverPanel = Panel("GameOverPanel", ui, true, true, out g, hud.Hide);
         var gameOver = gameOverPanel.gameObject.Add<GameOver>();
         Common.Label("GameOverTitle", g, "[gameovertitle]");
         var best = Common.Label("BestDistance", g, "[gamebestdistance]");
@@ -164,7 +165,8 @@ public static class GameScene
         UnityEvent retry = Click(), toWorkshop = Click();
         B.On<bool>(retry, gameOver.Closed, true);
         B.On<bool>(toWorkshop, gameOver.Closed, false);
-        var sharer = gameOverPanel.gameObject.Add<ScreenshotSharer>("_gameState", state, "_uiObjectsToHide", new[] { canvas });
+        // On the canvas, so that it starts (collecting the graphics to hide) before the panels hide.
+        var sharer = canvas.Add<ScreenshotSharer>("_gameState", state, "_uiObjectsToHide", new[] { canvas });
         Common.Button("Share", g, sharer.ShareScreenshot);
         var doubler = B.Ui("CoinDoubler", g);
         Common.Label("CoinDoublerText", doubler.transform, "[gamedoublecoins]");

@@ -11,6 +11,9 @@ public static class Startup
     {
         Host.Reset();
         if (dataPath != null) Host.DataPath = dataPath;
+        // The project's script execution order: the car resets (enabling the launcher, which fixes
+        // the piston to the model's tail) after the car's model has loaded.
+        Host.SetExecutionOrder(typeof(CarController), 100);
         Host.RegisterScene(Menu, MenuScene.Build);
         Host.RegisterScene(Game, GameScene.Build);
         Host.RegisterScene(CarWorkshop, CarWorkshopScene.Build);

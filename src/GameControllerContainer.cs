@@ -119,6 +119,7 @@ public class GameControllerContainer : MonoBehaviour, IGameController
 
     public void Reset()
     {
+        _gameController.TimeManager.Resume();
         _gameController.TimeManager.ClearTimeModifiers();
         Application.LoadLevel(Application.loadedLevel);
     }

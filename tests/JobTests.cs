@@ -96,6 +96,7 @@ public class JobTests : GameTest
     public void Job02_AudioSettings()
     {
         Func<bool> muted = () => Host.Find<AudioSource>().Where(s => s.name.StartsWith("Player(")).All(s => s.mute);
+        Assert.False(Host.Find<Image>().First(i => i.name == "MusicOff").enabled);
         Do("toggle MusicToggle");
         Assert.Contains(Host.Find<AudioSource>(), s => s.name == "One shot audio");
         Do("toggle SfxToggle");
@@ -183,6 +184,7 @@ public class JobTests : GameTest
         float angle = ramp.localEulerAngles.z;
         Do("wait 0.5");
         Assert.NotEqual(angle, ramp.localEulerAngles.z);
+        Assert.Equal("FixtureTail", Host.Find<Transform>().Single(t => t.name == "Piston").parent.name);
         Do("drag LaunchPad -300");
         Do("wait 1");
         Func<float> force = () => float.Parse(Regex.Match(Log.Last(l => l.Contains("launchforce")), @"\((.*?)\)").Groups[1].Value);
@@ -192,6 +194,7 @@ public class JobTests : GameTest
         Do("click Pause");
         Do("click Restart");
         Do("wait 1");
+        Assert.False(AudioListener.pause);
         Do("drag LaunchPad -40");
         Do("wait 1");
         Assert.True(force() < strong);
@@ -530,7 +533,9 @@ public class JobTests : GameTest
         Do("click ChallengeContinue");
         Until(() => Has("Share"));
         Do("click Share");
+        Assert.False(Host.Find<Text>().Single(t => t.name == "GameOverTitle").enabled);
         Do("wait 0.5");
+        Assert.True(Host.Find<Text>().Single(t => t.name == "GameOverTitle").enabled);
         var line = Log.Single(l => l.Contains("Share image"));
         var m = Regex.Match(line, @"Share image (\S+) with message: (.*)$");
         Assert.True(File.Exists(m.Groups[1].Value));

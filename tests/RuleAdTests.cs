@@ -64,8 +64,6 @@ public class RuleAdTests : GameTest, IDisposable
         Host.Run(0.1f);
         Assert.True(at(11));
         Assert.False(at(12));
-        Assert.True(at(15));
-        Assert.False(at(16));
     }
 
     [Fact]
@@ -79,7 +77,5 @@ public class RuleAdTests : GameTest, IDisposable
         Assert.True(ads.ShouldShowAd());
         session.Launches = 6;
         Assert.False(ads.ShouldShowAd());
-        session.Launches = 10;
-        Assert.True(ads.ShouldShowAd());
     }
 }

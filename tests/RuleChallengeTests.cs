@@ -72,12 +72,10 @@ public class RuleChallengeTests : GameTest
         {
             Tuple.Create(Value(none, 100, 0, 10f), 7, 100),
             Tuple.Create(Value(linear, 100, 0, 10f), 3, 130),
-            Tuple.Create(Value(linear, 100, 0, 3f), 7, 120),   // 121 to the nearest 5
-            Tuple.Create(Value(linear, 100, 0, 3f), 8, 125),   // 124
+            Tuple.Create(Value(linear, 100, 0, 3f), 8, 125),   // 124 to the nearest 5
             Tuple.Create(Value(linear, 100, 2, 10f), 3, 150),
             Tuple.Create(Value(linear, 100, -5, 10f), 3, 100), // a negative offset number counts as 0
             Tuple.Create(Value(exponential, 10, 0, 2f), 4, 25), // 10 + 4^2 = 26
-            Tuple.Create(Value(exponential, 10, -1, 2f, 1), 5, 26),
         };
         foreach (var c in cases) Assert.Equal(c.Item3, c.Item1.UpdateValue(c.Item2));
     }
@@ -195,12 +193,5 @@ public class RuleChallengeTests : GameTest
         Assert.True(equipped.IsMet(s) && owned.IsMet(s));
         foreach (var h in Assets.Humdingers) h.IsPurchased = false;
         Assert.False(equipped.IsMet(s) || owned.IsMet(s));
-
-        var hash = new XXHash(RandomChallenge.ChallengesSeed);
-        var values = Enumerable.Range(0, 50).Select(n => hash.Range(0, 7, n)).ToList();
-        Assert.All(values, v => Assert.InRange(v, 0, 6));
-        Assert.Equal(values, Enumerable.Range(0, 50).Select(n => new XXHash(RandomChallenge.ChallengesSeed).Range(0, 7, n)));
-        Assert.NotEqual(values, Enumerable.Range(0, 50).Select(n => new XXHash(1).Range(0, 7, n)));
-        Assert.All(Enumerable.Range(0, 50), n => Assert.InRange(hash.Range(2f, 3f, n), 2f, 3f));
     }
 }

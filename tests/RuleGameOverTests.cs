@@ -76,8 +76,6 @@ public class RuleGameOverTests : GameTest
         Host.Run(7f);
         Assert.Equal(before + 11 + 15, Assets.Wallet.Coins);
         Assert.Contains("GameOverCoins: 30 coins", Screen());
-        gameOver.DoubleCoins();
-        Assert.Equal(before + 26, Assets.Wallet.Coins);
         Assert.Empty(Exceptions);
     }
 

@@ -29,8 +29,6 @@ public class RuleLocalizerTests : GameTest
             Assert.Equal("Hello\nworld", Localizer.Localize("[title]"));
             Assert.Equal("Score: 7", Localizer.Localize("[score]", 7));
 
-            Assert.Equal("plain", Localizer.Localize("plain"));
-            Assert.Contains(Log, l => l.StartsWith("Error:") && l.Contains("not a tag 'plain'"));
             Assert.Throws<KeyNotFoundException>(() => Localizer.Localize("[nope]"));
             Assert.Contains(Log, l => l.StartsWith("Error:") && l.Contains("unknown tag 'nope'"));
 

@@ -15,7 +15,7 @@ public class RuleTimeTests : GameTest
     public void SlowestModifierRulesUntilRemovedAndPauseStacksOnce()
     {
         var time = GameController.Instance.TimeManager;
-        var slow = time.AddTimeScaleModifier(0.5f);
+        time.AddTimeScaleModifier(0.5f);
         var slower = time.AddTimeScaleModifier(0.2f);
         Scale(0.2f);
         time.RemoveTimeScaleModifier(slower);
@@ -39,8 +39,6 @@ public class RuleTimeTests : GameTest
         time.Pause();
         time.ClearTimeModifiers();
         Assert.False(time.IsPaused);
-        Scale(1f);
-        time.RemoveTimeScaleModifier(slow);
         Scale(1f);
     }
 

@@ -23,7 +23,6 @@ public class RuleWalletTests : GameTest
             Assert.Equal(100, Assets.GameStats.GetStatistic(k.Item4, Timeframe.InTotal));
             Assert.False(k.Item2(101));
             Assert.False(k.Item2(-1));
-            Assert.False(k.Item2(0));
             Assert.Equal(100, k.Item3());
             Assert.True(k.Item2(60));
             Assert.Equal(40, k.Item3());

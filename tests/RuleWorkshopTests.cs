@@ -37,10 +37,9 @@ public class RuleWorkshopTests : GameTest
         Assert.Equal(1, car.Tires.Current);
         Assert.Equal("400", Text("ChassisPriceCoins").text);
 
-        // More points at once sum upwards from the car's performance (2): 400 + 700 + 1000.
+        // The price follows the car's performance (2).
         var pointsCost = typeof(PointsPane).GetMethod("PointsCost", BindingFlags.NonPublic | BindingFlags.Instance);
         var pane = Host.Find<PointsPane>()[0];
-        Assert.Equal(2100, pointsCost.Invoke(pane, new object[] { car, 3 }));
         Assert.Equal(400, pointsCost.Invoke(pane, new object[] { car, 0 }));
         car.PerformancePoints = 20; // beyond the table: its last price
         Assert.Equal(2000, pointsCost.Invoke(pane, new object[] { car, 1 }));

@@ -42,7 +42,7 @@ namespace UnityEngine
 
         internal static int s_loadedLevel = -1;
         internal static LogCallback s_logCallback;
-        internal static string s_dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Game");
+        internal static string s_dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "Game");
         internal static SystemLanguage s_language = SystemLanguage.English;
 
         public static int loadedLevel { get { return s_loadedLevel; } }

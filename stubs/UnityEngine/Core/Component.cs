@@ -37,7 +37,8 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled { get { return m_enabled && m_gameObject.activeInHierarchy; } }
+        /// <summary>As in the engine: true only once OnEnable has run (false in Awake).</summary>
+        public bool isActiveAndEnabled { get { return m_enabled && m_enableCalled && m_gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour

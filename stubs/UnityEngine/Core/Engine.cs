@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -18,6 +19,7 @@ namespace UnityEngine
         private static readonly List<KeyValuePair<Object, float>> s_destroyQueue = new List<KeyValuePair<Object, float>>();
         private static readonly List<AsyncOperation> s_loads = new List<AsyncOperation>();
         private static readonly Dictionary<string, MethodInfo> s_methods = new Dictionary<string, MethodInfo>();
+        internal static readonly Dictionary<Type, int> ExecutionOrder = new Dictionary<Type, int>();
         private static int s_hold;
         private static float s_fixedAccumulator;
         internal static bool InFixedStep;
@@ -30,7 +32,7 @@ namespace UnityEngine
             foreach (var t in RootTransforms.ToArray()) DestroyNow(t.gameObject);
             foreach (var so in Scriptables.ToArray()) DestroyNow(so);
             RootTransforms.Clear(); Scriptables.Clear(); Scenes.Clear(); s_behaviours.Clear(); s_startQueue.Clear();
-            s_heldScriptables.Clear(); s_destroyQueue.Clear(); s_loads.Clear(); s_hold = 0; s_fixedAccumulator = 0f;
+            s_heldScriptables.Clear(); s_destroyQueue.Clear(); s_loads.Clear(); ExecutionOrder.Clear(); s_hold = 0; s_fixedAccumulator = 0f;
             Coroutines.Clear();
             Animator.s_pending.Clear();
             Physics.Clear();
@@ -156,7 +158,7 @@ namespace UnityEngine
         {
             while (s_startQueue.Count > 0)
             {
-                var queue = s_startQueue.ToArray();
+                var queue = s_startQueue.OrderBy(b => ExecutionOrder.TryGetValue(b.GetType(), out var order) ? order : 0).ToArray();
                 s_startQueue.Clear();
                 foreach (var b in queue)
                 {
