@@ -16,8 +16,6 @@ namespace UnityEngine
         private string m_goName;
         private Transform m_transform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components)
         {
             m_goName = name;
@@ -30,7 +28,6 @@ namespace UnityEngine
 
         public override string name { get { return m_goName; } set { m_goName = value; } }
         public Transform transform { get { return m_transform; } }
-        public GameObject gameObject { get { return this; } }
         public string tag { get; set; } = "Untagged";
         public bool activeSelf { get { return m_activeSelf; } }
 
@@ -60,8 +57,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var req in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (req != null && GetComponent(req) == null) AddComponent(req);
+                if (r.m_Type0 != null && GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
             var c = AddRaw(type);
             Serializer.FillDefaults(c);
             if (c is Behaviour b) Engine.Activate(this, b);

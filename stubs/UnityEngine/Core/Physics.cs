@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Acceleration, Impulse }
 
     public class Collider2D : Behaviour
     {
@@ -18,7 +18,6 @@ namespace UnityEngine
         [SerializeField] private Vector2 m_offset;
 
         public Vector2 size { get { return m_size; } set { m_size = value; } }
-        public Vector2 offset { get { return m_offset; } set { m_offset = value; } }
 
         internal override Bounds WorldBounds
         {
@@ -42,7 +41,6 @@ namespace UnityEngine
         internal Vector3 m_velocity;
 
         public bool isKinematic { get { return m_isKinematic; } set { m_isKinematic = value; } }
-        public Vector3 velocity { get { return m_velocity; } set { m_velocity = value; } }
 
         public void AddForce(Vector3 force, ForceMode mode)
         {

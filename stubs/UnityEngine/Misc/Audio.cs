@@ -1,19 +1,18 @@
-// Stands in for the engine's audio: AudioClip, AudioSource, AudioListener and AudioSettings (play state only, nothing sounds).
+// Stands in for the engine's audio: AudioClip, AudioSource, AudioListener and AudioSettings (nothing sounds).
 namespace UnityEngine
 {
     public sealed class AudioClip : Object
     {
-        private int m_Samples, m_Channels, m_Frequency;
+        private int m_Samples, m_Frequency;
 
         public int samples { get { return m_Samples; } }
-        public int channels { get { return m_Channels; } }
         public int frequency { get { return m_Frequency; } }
         public float length { get { return (float)m_Samples / m_Frequency; } }
 
         // A silent clip of the given sample count.
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            return new AudioClip { name = name, m_Samples = lengthSamples, m_Channels = channels, m_Frequency = frequency };
+            return new AudioClip { name = name, m_Samples = lengthSamples, m_Frequency = frequency };
         }
     }
 
@@ -26,7 +25,6 @@ namespace UnityEngine
         [SerializeField] private bool m_Loop;
         [SerializeField] private bool m_IgnoreListenerVolume;
         [SerializeField] private bool m_IgnoreListenerPause;
-        private bool m_Playing;
 
         public AudioClip clip { get { return m_audioClip; } set { m_audioClip = value; } }
         public bool playOnAwake { get { return m_PlayOnAwake; } set { m_PlayOnAwake = value; } }
@@ -35,15 +33,12 @@ namespace UnityEngine
         public bool loop { get { return m_Loop; } set { m_Loop = value; } }
         public bool ignoreListenerVolume { get { return m_IgnoreListenerVolume; } set { m_IgnoreListenerVolume = value; } }
         public bool ignoreListenerPause { get { return m_IgnoreListenerPause; } set { m_IgnoreListenerPause = value; } }
-        // Playing (or scheduled) from Play until Stop or until the source is disabled.
-        public bool isPlaying { get { return m_Playing; } }
 
-        public void Play() { m_Playing = m_audioClip != null; }
+        public void Play() { }
         public void PlayScheduled(double time) { Play(); }
-        public void Stop() { m_Playing = false; }
+        public void Stop() { }
 
         private void OnEnable() { if (m_PlayOnAwake) Play(); }
-        private void OnDisable() { m_Playing = false; }
 
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { PlayClipAtPoint(clip, position, 1f); }
 

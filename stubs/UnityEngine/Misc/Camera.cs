@@ -23,7 +23,6 @@ namespace UnityEngine
             }
         }
 
-        public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
         public float nearClipPlane { get { return m_NearClipPlane; } set { m_NearClipPlane = value; } }
         public float farClipPlane { get { return m_FarClipPlane; } set { m_FarClipPlane = value; } }
         public Rect rect { get { return m_Rect; } set { m_Rect = value; } }
@@ -41,7 +40,7 @@ namespace UnityEngine
         // Half the view's height at distance 1 along forward.
         internal float TanHalfFov { get { return Mathf.Tan(m_FieldOfView * 0.5f * Mathf.Deg2Rad); } }
 
-        // Viewport (0,0) is bottom-left, (1,1) top-right; z is the distance along transform.forward.
+        // Viewport (0,0) is bottom-left, (1,1) top-right; z is the distance along the camera's forward axis.
         public Vector3 ViewportToWorldPoint(Vector3 position)
         {
             float h = TanHalfFov * position.z;

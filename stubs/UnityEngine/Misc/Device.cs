@@ -3,29 +3,21 @@ using System;
 
 namespace UnityEngine
 {
-    public enum AndroidActivityIndicatorStyle { DontShow = -1, Large = 0 }
+    public enum AndroidActivityIndicatorStyle { Large = 0 }
 
-    public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
+    public enum ThreadPriority { Low = 0, BelowNormal = 1 }
 
     public enum SystemLanguage
     {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
-        Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
-        Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
-        Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
+        Dutch, English, French, German, Italian, Polish, Portuguese, Russian, Spanish, Unknown
     }
 
     public static class Handheld
     {
-        // Host-facing state: the chosen indicator style, whether it spins, how often the device vibrated.
-        internal static AndroidActivityIndicatorStyle s_indicatorStyle = AndroidActivityIndicatorStyle.DontShow;
-        internal static bool s_indicatorOn;
-        internal static int s_vibrations;
-
-        public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) { s_indicatorStyle = style; }
-        public static void StartActivityIndicator() { s_indicatorOn = true; }
-        public static void StopActivityIndicator() { s_indicatorOn = false; }
-        public static void Vibrate() { s_vibrations++; }
+        public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) { }
+        public static void StartActivityIndicator() { }
+        public static void StopActivityIndicator() { }
+        public static void Vibrate() { }
     }
 
     public static class SystemInfo

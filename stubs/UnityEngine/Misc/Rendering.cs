@@ -1,6 +1,4 @@
 // Stands in for the engine's rendering components and settings: Renderer, MeshRenderer, TrailRenderer, Material, Shader, Light, RenderSettings, Gizmos, Graphics (state only, nothing is drawn).
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     // A Behaviour here (a Component with its own enabled flag in the engine) so that the loop ticks it.
@@ -71,12 +69,10 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        private readonly Dictionary<string, object> m_Properties = new Dictionary<string, object>();
-
         public Material(Shader shader) { }
 
-        public void SetFloat(string name, float value) { m_Properties[name] = value; }
-        public void SetTexture(string name, Texture value) { m_Properties[name] = value; }
+        public void SetFloat(string name, float value) { }
+        public void SetTexture(string name, Texture value) { }
     }
 
     public sealed class Light : Behaviour

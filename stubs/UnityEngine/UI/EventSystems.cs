@@ -10,10 +10,8 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData
     {
-        private bool m_Used;
         public BaseEventData(EventSystem eventSystem) { }
-        public bool used { get { return m_Used; } }
-        public void Use() { m_Used = true; }
+        public void Use() { }
     }
 
     public struct RaycastResult
