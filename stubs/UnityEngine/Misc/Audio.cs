@@ -35,10 +35,8 @@ namespace UnityEngine
         public bool ignoreListenerPause { get { return m_IgnoreListenerPause; } set { m_IgnoreListenerPause = value; } }
 
         public void Play() { }
-        public void PlayScheduled(double time) { Play(); }
+        public void PlayScheduled(double time) { }
         public void Stop() { }
-
-        private void OnEnable() { if (m_PlayOnAwake) Play(); }
 
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { PlayClipAtPoint(clip, position, 1f); }
 
