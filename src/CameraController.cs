@@ -35,6 +35,8 @@ public class CameraController : MonoBehaviour {
     private Camera _camera;
     private Quaternion _startRotation;
     private Vector3 _targetPosition;
+    private float _targetXvelocity;
+    private float _targetYvelocity;
 
     public float MinDistance
     {
@@ -183,12 +185,11 @@ public class CameraController : MonoBehaviour {
 
     private void UpdateTargetPosition()
     {
-        float targetXvelocity = 0f;
         if (_smoothFollowXPosTime > 0)
         {
             _targetPosition.x = Mathf.SmoothDamp(_targetPosition.x,
                 _targetTransform.position.x,
-                ref targetXvelocity,
+                ref _targetXvelocity,
                 _smoothFollowXPosTime,
                 Mathf.Infinity,
                 Time.fixedDeltaTime);
@@ -199,12 +200,11 @@ public class CameraController : MonoBehaviour {
         }
         _targetPosition.x = Mathf.Max(_leftLimitTransform.position.x, _targetPosition.x);
 
-        float targetYvelocity = 0f;
         if (_smoothFollowYPosTime > 0)
         {
             _targetPosition.y = Mathf.SmoothDamp(_targetPosition.y,
                 _targetTransform.position.y,
-                ref targetYvelocity,
+                ref _targetYvelocity,
                 _smoothFollowYPosTime,
                 Mathf.Infinity,
                 Time.fixedDeltaTime);

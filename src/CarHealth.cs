@@ -31,7 +31,7 @@ public class CarHealth : MonoBehaviour
 
     public bool Invincible { get; set; }
 
-    public float NormalizedHealth { get { return _carHealth; } }
+    public float NormalizedHealth { get { return (float)_carHealth / _fullHealth; } }
 
 
     public void Reset()

@@ -77,7 +77,7 @@ public class CarResourceLoader : MonoBehaviour
 
     private Transform FindFixture(CarFixturePoint fixturePoint)
     {
-        var t = transform.FindChildRecursive(fixturePoint.ToString());
+        var t = _modelTransform.FindChildRecursive(fixturePoint.ToString());
         if (t == null)
             Debug.LogError(string.Format("Fixture {0} not found!", fixturePoint)); 
 

@@ -119,7 +119,7 @@ public class CaravanSpawnManager : MonoBehaviour
     {
         DateTime now = DateTime.Now;
         TimeSpan timeSpan = now - _sessionBegin;
-        SpawnSeed = _baseSeed + timeSpan.Minutes / 3;
+        SpawnSeed = _baseSeed + (int)timeSpan.TotalMinutes / 3;
         transform.position = _startPos;
         _lastXPos = -transform.InverseTransformPoint(_mostFrontSpawner.position).x;
         _distanceTravelled = 0f;

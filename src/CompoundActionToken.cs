@@ -16,11 +16,11 @@ public class CompoundActionToken : ActionToken
         {
             if (ActionTokens[i] != null)
             {
-                ActionTokens[i].StopAction();
+                ActionTokens[i].StopAction(destroy);
             }
         }
 
-        base.StopAction();
+        base.StopAction(destroy);
     }
 
     #endregion

@@ -40,16 +40,16 @@ public class DynamicChallengeValue
         {
             case ScaleMode.Linear:
             {
-                return MathEx.RoundToInt(_baseValue + OffsetChallengeNumber(challengeNumber) * _scale, _rounding);
+                return _value = MathEx.RoundToInt(_baseValue + OffsetChallengeNumber(challengeNumber) * _scale, _rounding);
             }
 
             case ScaleMode.Exponential:
             {
-                return MathEx.RoundToInt(_baseValue + Mathf.Pow(OffsetChallengeNumber(challengeNumber), _scale), _rounding);
+                return _value = MathEx.RoundToInt(_baseValue + Mathf.Pow(OffsetChallengeNumber(challengeNumber), _scale), _rounding);
             }
 
             default:
-                return _baseValue;
+                return _value = _baseValue;
         }
     }
 

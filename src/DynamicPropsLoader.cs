@@ -43,13 +43,14 @@ public class DynamicPropsLoader : MonoBehaviour
         {
             _props.Add(CreateWheel(_wheelTransforms[i]));
 
-            if (_wheelTransforms[i].localPosition.y < furthestWheelLocalPosition.y)
+            var wheelLocalPosition = transform.InverseTransformPoint(_wheelTransforms[i].position);
+            if (wheelLocalPosition.y < furthestWheelLocalPosition.y)
             {
-                furthestWheelLocalPosition = transform.InverseTransformPoint(_wheelTransforms[i].position);
+                furthestWheelLocalPosition = wheelLocalPosition;
             }
         }
 
-        Renderer wheelRenderer = _wheelPrefab.GetComponent<Renderer>();
+        Renderer wheelRenderer = _props[_props.Count - 1].GetComponent<Renderer>();
 
         _wheelsReleasedYPosition = -furthestWheelLocalPosition.y + _roadHeight;
         _wheelsAttachedYPosition = _wheelsReleasedYPosition + wheelRenderer.bounds.extents.y;

@@ -7,6 +7,7 @@ using UnityEngine;
 public class InGameTutorialManager : MonoBehaviour
 {
 	public const string _tutorialShownKey = "TUTORIAL_SHOWN";
+	private const string _initialTutorialPhaseKey = "TUTORIAL_PHASE";
 
 	[SerializeField]
 	private TutorialPhase[] _tutorialPhases;
@@ -18,7 +19,7 @@ public class InGameTutorialManager : MonoBehaviour
 	private PanelTransition _leadingPanelTransition;
 
 	private int _currentPhaseIndex;
-	private string _tutorialPhaseKey = "TUTORIAL_PHASE";
+	private string _tutorialPhaseKey = _initialTutorialPhaseKey;
 
 	private CanvasGroup _canvasGroup;
 
@@ -140,7 +141,7 @@ public class InGameTutorialManager : MonoBehaviour
 	/// <returns><c>true</c>, if initial tutorial completed, <c>false</c> otherwise.</returns>
 	public static bool IsInitialTutorialCompleted()
 	{
-		return PlayerPrefs.HasKey(CurrentTutorialManager._tutorialPhaseKey)
-		    && PlayerPrefs.GetInt(CurrentTutorialManager._tutorialPhaseKey) > 0;
+		return PlayerPrefs.HasKey(_initialTutorialPhaseKey)
+		    && PlayerPrefs.GetInt(_initialTutorialPhaseKey) > 0;
 	}
 }

@@ -77,7 +77,11 @@ public class RuleChallengeTests : GameTest
             Tuple.Create(Value(linear, 100, -5, 10f), 3, 100), // a negative offset number counts as 0
             Tuple.Create(Value(exponential, 10, 0, 2f), 4, 25), // 10 + 4^2 = 26
         };
-        foreach (var c in cases) Assert.Equal(c.Item3, c.Item1.UpdateValue(c.Item2));
+        foreach (var c in cases)
+        {
+            Assert.Equal(c.Item3, c.Item1.UpdateValue(c.Item2));
+            Assert.Equal(c.Item3, c.Item1.Value);
+        }
     }
 
     [Fact]

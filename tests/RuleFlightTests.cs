@@ -146,6 +146,22 @@ public class RuleFlightTests : GameTest
         Assert.False(_health.HasCrashed);
         Assert.Equal(1f, health.Last());
         Assert.Equal(4, wheels());
+        Host.Frame();
+        _health.DamageCar(3);
+        Assert.Equal(0.25f, _health.NormalizedHealth);
+        Assert.True(smoking()); // the warning and the crash play again after a reset
+        _health.CrashCar();
+        Assert.Equal(2, Assets.GameStats.GetStatistic(Statistic.CarCrashes, Timeframe.InTotal));
         Assert.Empty(Exceptions);
+    }
+
+    [Fact]
+    public void ADisabledCompoundTokenStopsWithoutBeingDestroyed()
+    {
+        var target = new GameObject("Target");
+        var token = Prefabs.Landed.PerformActionWithToken(target, target);
+        target.SetActive(false);
+        Host.Frame();
+        Assert.True(token != null);
     }
 }

@@ -17,6 +17,7 @@ public class RuleTutorialTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("TEST:A"));
         Assert.Equal(1, PlayerPrefs.GetInt("TUTORIAL_PHASE_DEBUG"));
         Assert.False(PlayerPrefs.HasKey("TUTORIAL_SHOWN"));
+        Assert.False(InGameTutorialManager.IsInitialTutorialCompleted()); // the game's tutorial, not this scene's
 
         Restart();
         Do("load Debug");
