@@ -28,6 +28,8 @@ public class ChallengePanel : MonoBehaviour
 
     public void Close()
     {
+        StopAllCoroutines();
+        GameController.Instance.MusicPlayer.CurrentTrack.SetVolume(1.0f);
         _panelTransition.Hide();
         _previousPane.Hide();
         _currentPane.Hide();

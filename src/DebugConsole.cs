@@ -36,9 +36,7 @@ public class DebugConsole : ScriptableObject {
 		if(Instance._consoleUI == null) {
 			Instance.SpawnConsole();
 		}
-		else {
-			Instance._consoleUI.AddText(string.Format(text, args));
-		}
+		Instance._consoleUI.AddText(string.Format(text, args));
 	}
 
 	void SpawnConsole()

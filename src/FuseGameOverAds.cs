@@ -50,8 +50,8 @@ public class FuseGameOverAds : MonoBehaviour, IAdShowable
     public void HideButtonWhenNotAvailable()
     {
         var connected = FuseSDK.Connected();
-        Debug.Log(string.Format("HideButtonWhenNotAvailable connected: {0} available {1}", FuseSDK.Connected(), connected));
-        _adElement.SetActive(connected);
+        Debug.Log(string.Format("HideButtonWhenNotAvailable connected: {0} available {1}", FuseSDK.Connected(), _adAvailable));
+        _adElement.SetActive(connected && _adAvailable);
     }
 
     private void HandleAdWillClose()

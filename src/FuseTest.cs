@@ -46,6 +46,7 @@ public class FuseTest : MonoBehaviour
 
 	void OnDestroy ()
 	{
+	    Application.RegisterLogCallback(null);
 	    // Must remove the same handlers that Awake added, or the static SDK events keep calling
 	    // this destroyed component.
 	    FuseSDK.SessionStartReceived -= FuseSDK_SessionStartReceived;

@@ -147,10 +147,10 @@ public class Localizer : ScriptableObject
 		if (!_instance._strings.ContainsKey(tag))
 		{
 			Debug.LogError("<color=red>Localizer.Localizer(): error: unknown tag '" + tag + "'.</color>");
+			return tag;
 		}
 
-		// An unknown tag is logged and then this indexer throws KeyNotFoundException. A tag such
-		// as [TITLE] is looked up as TITLE.
+		// A tag such as [TITLE] is looked up as TITLE; an unknown one is logged and returned as TITLE.
 		return _instance._strings[tag];
 	}
 
@@ -175,6 +175,7 @@ public class Localizer : ScriptableObject
 		if (!_instance._strings.ContainsKey(tag))
 		{
 			Debug.LogError("<color=red>Localizer.Localizer(): error: unknown tag '" + tag + "'.</color>");
+			return tag;
 		}
 
 		return string.Format(_instance._strings[tag], args);

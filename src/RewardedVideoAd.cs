@@ -19,6 +19,7 @@ public class RewardedVideoAd : MonoBehaviour, IAdShowable
 
     private bool _isShowingAd;
     private IEnumerator _safetyRoutine;
+    private Action _shownAdAction;
 
     private enum RewardCurrency
     {
@@ -68,6 +69,7 @@ public class RewardedVideoAd : MonoBehaviour, IAdShowable
         }
         ChartboostSDK.Chartboost.showRewardedVideo(_cbLocation);
         _isShowingAd = true;
+        _shownAdAction = shownAdAction;
 
         StopAllCoroutines();
         PrepareSafetyNet();
@@ -128,7 +130,7 @@ public class RewardedVideoAd : MonoBehaviour, IAdShowable
 
     private void HandleAdViewed(ChartboostSDK.CBLocation location, int reward)
     {
-        if (_wallet != null)
+        if (_wallet != null && _isShowingAd && location == _cbLocation)
         {
             switch (_rewardCurrency)
             {
@@ -161,6 +163,12 @@ public class RewardedVideoAd : MonoBehaviour, IAdShowable
         }
 
         GameController.Instance.TimeManager.Resume();
+
+        if (_shownAdAction != null)
+        {
+            _shownAdAction();
+            _shownAdAction = null;
+        }
         
         _onShowedAd.Invoke();
     }

@@ -29,7 +29,7 @@ public static class TimeUtils {
 
 	public static IEnumerator WaitForSeconds(float time, float minTime) {
 		var endTime = Time.time + time;
-		var minEndTime = Time.time + minTime;
+		var minEndTime = Time.realtimeSinceStartup + minTime;
 		while(Time.time < endTime && !(Input.anyKeyDown && Time.realtimeSinceStartup > minEndTime)) yield return null;
 	}
 

@@ -14,9 +14,8 @@ public class ToggleOffGraphic : MonoBehaviour
 		var toggle = GetComponent<Toggle>();
 
 		toggle.onValueChanged.AddListener(OnValueChanged);
-		// The initial state is read from whether the toggle's checkmark graphic is active, because
-		// the listener fires only on later changes.
-		OnValueChanged(!toggle.graphic.IsActive());
+		// The initial state is read from the toggle, because the listener fires only on later changes.
+		OnValueChanged(toggle.isOn);
 	}
 
 	private void OnDestroy()

@@ -60,19 +60,19 @@ public static class TransformEx {
 		transform.localPosition = position;
 	}
 	public static void SetLocalRotationX(this Transform transform, float x) {
-		var rotation = transform.localRotation;
+		var rotation = transform.localEulerAngles;
 		rotation.x = x;
-		transform.localRotation = rotation;
+		transform.localEulerAngles = rotation;
 	}
 	public static void SetLocalRotationY(this Transform transform, float y) {
-		var rotation = transform.localRotation;
+		var rotation = transform.localEulerAngles;
 		rotation.y = y;
-		transform.localRotation = rotation;
+		transform.localEulerAngles = rotation;
 	}
 	public static void SetLocalRotationZ(this Transform transform, float z) {
-		var rotation = transform.localRotation;
+		var rotation = transform.localEulerAngles;
 		rotation.z = z;
-		transform.localRotation = rotation;
+		transform.localEulerAngles = rotation;
 	}
 
 	public static void SetRotationX(this Transform transform, float x) {
@@ -153,12 +153,11 @@ public static class TransformEx {
 	public static string GetTransformPath(this Transform transform, Transform parent = null) {
 		var list = new List<string>();
 		var p = transform.parent;
-		do
+		while(p != parent && p != null)
 		{
 			list.Insert(0, p.name);
 			p = p.parent;
 		}
-		while(p != parent && p != null);
 		return string.Join("/", list.ToArray());
 	}
 }

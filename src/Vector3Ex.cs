@@ -6,7 +6,8 @@ using UnityEngine;
 
 public static class Vector3Ex {
 	public static string ToDetailedString(this Vector3 vec, int detail = 4) {
-		return string.Format("({0:F8}, {1:F8}, {2:F8})", vec.x, vec.y, vec.z);
+		var format = "F" + detail;
+		return string.Format("({0}, {1}, {2})", vec.x.ToString(format), vec.y.ToString(format), vec.z.ToString(format));
 	}
 	public static Vector3 Clamp(this Vector3 vec, Vector3 min, Vector3 max) {
 		return new Vector3() { x = Mathf.Clamp(vec.x, min.x, max.x), y = Mathf.Clamp(vec.y, min.y, max.y), z = Mathf.Clamp(vec.z, min.z, max.z) };

@@ -113,6 +113,11 @@ public class JobTests : GameTest
         Do("click MusicButton");
         Assert.False(muted());
         Assert.True(GameController.Instance.IsMusicEnabled);
+        var toggle = B.Toggle("OnToggle", null, true);
+        var off = B.Ui("OnToggleOff", toggle.transform).Add<Image>();
+        Host.Frame(); // its checkmark enabled before the off graphic's script wakes
+        Host.Hold(() => toggle.gameObject.Add<ToggleOffGraphic>("offGraphic", off));
+        Assert.False(off.enabled);
         Assert.Empty(Exceptions);
     }
 
@@ -275,6 +280,8 @@ public class JobTests : GameTest
         Do("click ChallengeContinue");
         Assert.True(Until(() => Assets.Wallet.Coins > coins, 5f));
         Do("wait 4");
+        Assert.DoesNotContain("CurrentChallenge", Screen()); // closed before the next challenge's pane showed
+        Assert.Equal(1f, GameController.Instance.MusicPlayer.CurrentTrack.GetVolume());
         Assert.Equal(coins + Mathf.RoundToInt(distance / 35f), Assets.Wallet.Coins);
         Assert.Equal(distance + " m", Text("GameOverDistance"));
         Do("click Retry");
@@ -378,6 +385,18 @@ public class JobTests : GameTest
         Do("click BuyCar");
         Assert.Contains("<StoreAlertStore>", Screen());
         Assert.Equal(1, Assets.GameState.CurrentCarIndex);
+        int coins = Assets.Wallet.Coins;
+        var workshop = ChartboostSDK.CBLocation.locationFromName("Workshop");
+        ChartboostSDK.Chartboost.showRewardedVideo(workshop); // a video the alert did not show pays nothing
+        ChartboostSDK.Chartboost.cacheRewardedVideo(workshop);
+        Do("wait 1");
+        Assert.Equal(coins, Assets.Wallet.Coins);
+        bool shown = false;
+        Host.Find<RewardedVideoAd>()[0].ShowAd(() => shown = true);
+        Do("wait 1");
+        Assert.True(shown);
+        Assert.Equal(coins + 100, Assets.Wallet.Coins);
+        Assert.DoesNotContain("<StoreAlertStore>", Screen());
         var car = Host.Find<CarResourceLoader>()[0].transform;
         var turn = car.rotation;
         Do("drag CarSpinner 200");

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -29,7 +28,8 @@ public class RuleLocalizerTests : GameTest
             Assert.Equal("Hello\nworld", Localizer.Localize("[title]"));
             Assert.Equal("Score: 7", Localizer.Localize("[score]", 7));
 
-            Assert.Throws<KeyNotFoundException>(() => Localizer.Localize("[nope]"));
+            Assert.Equal("nope", Localizer.Localize("[nope]"));
+            Assert.Equal("nope", Localizer.Localize("[nope]", 7));
             Assert.Contains(Log, l => l.StartsWith("Error:") && l.Contains("unknown tag 'nope'"));
 
             Assert.Throws<IndexOutOfRangeException>(() => Load("title|Hello\nno bar here\n"));
