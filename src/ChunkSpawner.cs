@@ -133,7 +133,7 @@ public class ChunkSpawner : MonoBehaviour
 		ChunkProperties newChunk = Instantiate(chunk, _chunkSpawnPos, Quaternion.identity) as ChunkProperties;
 		newChunk.transform.SetParent(this.transform, true);
 
-		_chunkSpawnPos.x += chunk.Width;
+		_chunkSpawnPos.x += newChunk.Width;
 
 		_spawnedChunks.AddLast(newChunk);
 	}
