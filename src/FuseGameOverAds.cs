@@ -50,7 +50,7 @@ public class FuseGameOverAds : MonoBehaviour, IAdShowable
     public void HideButtonWhenNotAvailable()
     {
         var connected = FuseSDK.Connected();
-        Debug.Log(string.Format("HideButtonWhenNotAvailable connected: {0} available {1}", FuseSDK.Connected(), _adAvailable));
+        Debug.Log(string.Format("HideButtonWhenNotAvailable connected: {0} available {1}", connected, _adAvailable));
         _adElement.SetActive(connected && _adAvailable);
     }
 
