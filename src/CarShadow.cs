@@ -104,8 +104,8 @@ public class CarShadow : MonoBehaviour
                     x = 180.0f - x;
                 }
                 float fader = 1.0f - (x / 90.0f);
-                float scale_x_min = scale.y / 4.0f;
-                scale.y = scale_x_min + ((scale.y - scale_x_min) * fader);
+                float scale_y_min = scale.y / 4.0f;
+                scale.y = scale_y_min + ((scale.y - scale_y_min) * fader);
             }
 
             //draw the actual decal

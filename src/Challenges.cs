@@ -16,7 +16,7 @@ public class Challenges : ScriptableObject, IArchivable {
 
     public BaseChallenge PreviousChallenge => GetPreviousChallenge();
     public BaseChallenge CurrentChallenge => GetCurrentChallenge();
-    public int CurrentChallengeNumber => _currentChallenge;
+    public int CurrentChallengeNumber => _currentChallengeNumber;
 
     public delegate void ChallengeHandler(BaseChallenge challenge, int challengeNumber);
 
@@ -25,7 +25,7 @@ public class Challenges : ScriptableObject, IArchivable {
 
     private int _loopSize;
 
-    private int _currentChallenge = 0;
+    private int _currentChallengeNumber = 0;
 
     private void OnValidate() {
         _loopIndex = Mathf.Clamp(_loopIndex, 0, _challengeList.Count - 1);
@@ -49,36 +49,36 @@ public class Challenges : ScriptableObject, IArchivable {
         BaseChallenge curChallenge = GetCurrentChallenge();
 
         if (ChallengeComplete != null) {
-            ChallengeComplete(curChallenge, _currentChallenge);
+            ChallengeComplete(curChallenge, _currentChallengeNumber);
         }
 
         gameState.Wallet.AddCoins(curChallenge.CoinReward);
 
-        EventTracker.Emit("Game:ChallengeComplete", _currentChallenge);
-        EventTracker.Emit(string.Format("Challenges:ChallengeComplete{0:0000}", _currentChallenge));
+        EventTracker.Emit("Game:ChallengeComplete", _currentChallengeNumber);
+        EventTracker.Emit(string.Format("Challenges:ChallengeComplete{0:0000}", _currentChallengeNumber));
 
-        _currentChallenge++;
+        _currentChallengeNumber++;
 
         UpdateCurrentDynamicChallengeValues();
 
         if (NewChallenge != null) {
-            NewChallenge(CurrentChallenge, _currentChallenge);
+            NewChallenge(CurrentChallenge, _currentChallengeNumber);
         }
     }
 
     private BaseChallenge GetCurrentChallenge() {
-        int challengeNumber = WrapChallengeNumber(_currentChallenge);
+        int challengeNumber = WrapChallengeNumber(_currentChallengeNumber);
         return _challengeList[challengeNumber];
     }
 
     private BaseChallenge GetPreviousChallenge() {
-        int challengeNumber = WrapChallengeNumber(_currentChallenge - 1);
+        int challengeNumber = WrapChallengeNumber(_currentChallengeNumber - 1);
         return _challengeList[challengeNumber];
     }
 
     private void UpdateCurrentDynamicChallengeValues() {
         BaseChallenge curChallenge = GetCurrentChallenge();
-        curChallenge.UpdateDynamicValues(_currentChallenge);
+        curChallenge.UpdateDynamicValues(_currentChallengeNumber);
     }
 
     private int WrapChallengeNumber(int challengeNumber) {
@@ -89,7 +89,7 @@ public class Challenges : ScriptableObject, IArchivable {
     }
 
     public void Archive(Archive archive) {
-        archive.Add(ref _currentChallenge);
+        archive.Add(ref _currentChallengeNumber);
 
         UpdateCurrentDynamicChallengeValues();
     }

@@ -77,13 +77,13 @@ public class ChunkSpawner : MonoBehaviour
 		_chunkSpawnPos = transform.position;
         
 		SpawnChunk(_startChunk);
-		int limit = 0;
+		int spawnedCount = 0;
 		while (IsChunkInWindow(LastChunk))
 		{
             SpawnNextChunk();
-			limit++;
+			spawnedCount++;
 
-		    if (limit > 50)
+		    if (spawnedCount > 50)
 		    {
 		        Debug.LogError("More than 50 inital chunks spawned, this can't be right!", this);
                 break;

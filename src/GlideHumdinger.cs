@@ -79,7 +79,7 @@ public class GlideHumdinger : BaseHumdinger {
                 _energy.Use(energyCost);
                 LogDuration(Time.deltaTime, StatMeasuringUnits.Milliseconds);
 
-                Vector3 tempZ = velocity.normalized;
+                Vector3 direction = velocity.normalized;
                 float angle = Mathf.Atan2(velocity.y, velocity.x) * Mathf.Rad2Deg;
                 //evalute boost curve to apply boost to hamster's tail when player is glidng
                 Vector3 boost = velocity * _angleBoostScale * _angleBoost.Evaluate(angle);
@@ -87,7 +87,7 @@ public class GlideHumdinger : BaseHumdinger {
                 boost.y = Mathf.Min(0, boost.y);
 
                 //apply lift 90 degrees to the direction of velocity - normalize lift and scale it by angle heading
-                Vector3 lift = Vector3.Cross(tempZ, -Vector3.forward) * _liftScale * _lift.Evaluate(mag);
+                Vector3 lift = Vector3.Cross(direction, -Vector3.forward) * _liftScale * _lift.Evaluate(mag);
                 lift *= _angleLiftScale.Evaluate(angle);
 
                 //if we havent stalled yet - see if we should based on limit

@@ -14,29 +14,29 @@ public class SetBalanceCars : MonoBehaviour
 
 	public void SetBalancingCars()
 	{
-		var acCar = _gameState.CarProperties[0];
-		acCar.IsPurchased = true;
-		acCar.Suspension.Current = 0;
-		acCar.Tires.Current = 0;
-		acCar.Acceleration.Current = 0;
-		acCar.Chassis.Current = 0;
-		acCar.Name = "*balancing* " + SystemInfo.deviceName + " [hybridname]";
+		var hybridCar = _gameState.CarProperties[0];
+		hybridCar.IsPurchased = true;
+		hybridCar.Suspension.Current = 0;
+		hybridCar.Tires.Current = 0;
+		hybridCar.Acceleration.Current = 0;
+		hybridCar.Chassis.Current = 0;
+		hybridCar.Name = "*balancing* " + SystemInfo.deviceName + " [hybridname]";
 
-		var dcCar = _gameState.CarProperties[1];
-		dcCar.IsPurchased = true;
-		dcCar.Suspension.Current = 4;
-		dcCar.Tires.Current = 4;
-		dcCar.Acceleration.Current = 4;
-		dcCar.Chassis.Current = 4;
-		dcCar.Name = "*balancing* " + SystemInfo.deviceName + " [threewheelsname]";
+		var threeWheelerCar = _gameState.CarProperties[1];
+		threeWheelerCar.IsPurchased = true;
+		threeWheelerCar.Suspension.Current = 4;
+		threeWheelerCar.Tires.Current = 4;
+		threeWheelerCar.Acceleration.Current = 4;
+		threeWheelerCar.Chassis.Current = 4;
+		threeWheelerCar.Name = "*balancing* " + SystemInfo.deviceName + " [threewheelsname]";
 
-		var bcCar = _gameState.CarProperties[2];
-		bcCar.IsPurchased = true;
-		bcCar.Suspension.Current = 8;
-		bcCar.Tires.Current = 8;
-		bcCar.Acceleration.Current = 8;
-		bcCar.Chassis.Current = 8;
-		bcCar.Name = "*balancing* " + SystemInfo.deviceName + " [pickupname]";
+		var pickupCar = _gameState.CarProperties[2];
+		pickupCar.IsPurchased = true;
+		pickupCar.Suspension.Current = 8;
+		pickupCar.Tires.Current = 8;
+		pickupCar.Acceleration.Current = 8;
+		pickupCar.Chassis.Current = 8;
+		pickupCar.Name = "*balancing* " + SystemInfo.deviceName + " [pickupname]";
 
 		_gameStateArchiver.Save();
 	}

@@ -46,21 +46,21 @@ public class StatCondition : Condition {
             current = Math.Min(current, _targetValue);
         }
 
-        int average      = current;
-        int averageTotal = _targetValue;
+        int shownCurrent = current;
+        int shownTarget = _targetValue;
 
         if (_statMeasuringUnits == StatMeasuringUnits.Milliseconds) {
             // convert ms to whole seconds
-            average = (int)Mathf.FloorToInt(average / 1000.0f);
-            averageTotal = (int)Mathf.FloorToInt(averageTotal / 1000.0f);
+            shownCurrent = Mathf.FloorToInt(shownCurrent / 1000.0f);
+            shownTarget = Mathf.FloorToInt(shownTarget / 1000.0f);
         }
         
-        return string.Format("{0}/{1}", average, averageTotal); 
+        return string.Format("{0}/{1}", shownCurrent, shownTarget); 
     }
 
     public override object GetConditionDescriptionValue() {
         if (_statMeasuringUnits == StatMeasuringUnits.Milliseconds) {
-            return (int)Mathf.FloorToInt(_targetValue / 1000.0f);
+            return Mathf.FloorToInt(_targetValue / 1000.0f);
         }
         return _targetValue;
     }
