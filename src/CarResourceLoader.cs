@@ -21,16 +21,14 @@ public class CarResourceLoader : MonoBehaviour
 
     public void Load(CarProperties carProperties)
     {
-        var carName = carProperties.PrefabName;
-        LoadCarModel(carName);
+        LoadCarModel(carProperties.PrefabName);
     }
 
     private void LoadCarModel(string path)
     {
         //Load car model
         if (_modelTransform != null) Destroy(_modelTransform.gameObject);
-        var someAsset = Resources.Load<Transform>(path);
-        InstantiateAsset(someAsset);
+        InstantiateAsset(Resources.Load<Transform>(path));
     }
 
     private IEnumerator LoadAsyncRoutine(string path)

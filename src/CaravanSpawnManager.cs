@@ -117,9 +117,7 @@ public class CaravanSpawnManager : MonoBehaviour
 
     public void OnReset()
     {
-        DateTime now = DateTime.Now;
-        TimeSpan timeSpan = now - _sessionBegin;
-        SpawnSeed = _baseSeed + (int)timeSpan.TotalMinutes / 3;
+        SpawnSeed = _baseSeed + (int)(DateTime.Now - _sessionBegin).TotalMinutes / 3;
         transform.position = _startPos;
         _lastXPos = -transform.InverseTransformPoint(_mostFrontSpawner.position).x;
         _distanceTravelled = 0f;

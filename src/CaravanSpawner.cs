@@ -68,8 +68,7 @@ public class CaravanSpawner : MonoBehaviour
     {
         _xxHash = new XXHash(_spawnManager.SpawnSeed);
         RemoveAllSpawns();
-        var spawnPos = _spawnManager.transform.InverseTransformPoint(transform.position);
-        _spawnOffset = spawnPos.x;
+        _spawnOffset = _spawnManager.transform.InverseTransformPoint(transform.position).x;
     }
 
     private float GetCalculatedChance(float travelledDistance)

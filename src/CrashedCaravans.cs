@@ -8,7 +8,6 @@ public class CrashedCaravans : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        int max = _gameState.GameStats.GetStatistic(Statistic.CaravanBlown, Timeframe.InLaunch);
-        _text.Format(max);
+        _text.Format(_gameState.GameStats.GetStatistic(Statistic.CaravanBlown, Timeframe.InLaunch));
     }
 }

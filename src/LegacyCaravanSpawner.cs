@@ -60,9 +60,9 @@ public class LegacyCaravanSpawner : MonoBehaviour
             } while (_spawnPairs[spawnPairIndex].Weight < target);
             Transform spawn = Instantiate(_spawnPairs[spawnPairIndex].Prefab, position, Quaternion.identity) as Transform;
             spawn.localScale = Vector3.one * _scale;
-            float random = Mathf.PerlinNoise((float)i / (float)_instances * 20f, 0f);
+            float random = Mathf.PerlinNoise((float)i / _instances * 20f, 0f);
             random *= random;
-            Debug.DrawRay(new Vector3((float)i * 0.1f, 0f, 0f), Vector3.up * random, Color.white, 10f, false);
+            Debug.DrawRay(new Vector3(i * 0.1f, 0f, 0f), Vector3.up * random, Color.white, 10f, false);
             position.x += _minSpacing + random * (_maxSpacing - _minSpacing);
             spawn.SetParent(transform);
             _spawns.Add(spawn);

@@ -7,7 +7,7 @@ public abstract class RandomNumberGenerator {
 	public abstract uint Next();
 	public float Value()
 	{
-		return (float)Next() / (float)uint.MaxValue;
+		return (float)Next() / uint.MaxValue;
 	}
 	public int Range(int min, int max)
 	{
@@ -15,7 +15,7 @@ public abstract class RandomNumberGenerator {
 	}
 	public float Range(float min, float max)
 	{
-		return min + Next() * (max - min) / (float)uint.MaxValue;
+		return min + Next() * (max - min) / uint.MaxValue;
 	}
 }
 
