@@ -33,8 +33,8 @@ public class FlurryWrapper : MonoBehaviour {
 	// Logging an event that has some numerical value.
 	public static void logEvent(string eventName, float eventValue, bool isTimed = false) {
 		#if UNITY_ANDROID
-		int first = eventName.IndexOf(':');
-		string eventNameSub = (first == -1) ? eventName : eventName.Substring(first + 1);
+		int colonIndex = eventName.IndexOf(':');
+		string eventNameSub = (colonIndex == -1) ? eventName : eventName.Substring(colonIndex + 1);
 		var eventParameters = new Dictionary<string, string>();
 		eventParameters.Add(eventNameSub, eventValue.ToString("r"));
     	FlurryAndroid.logEvent(eventName, eventParameters, isTimed);

@@ -97,15 +97,15 @@ public class GameOverAds : MonoBehaviour, IAdShowable
 
     private IEnumerator SafetyNet()
     {
-        yield return new WaitForSeconds(5);
+        yield return new WaitForSeconds(AdsSessionManager.SafetyTimeOut);
         HandleAdFail(_cbLocation, ChartboostSDK.CBImpressionError.Internal);
     }
 
     public bool ShouldShowAd()
     {
-        bool toOffset = (_adsSessionManager.Session.Launches + _offset)%_gameOverAdFreqyency == 0;
+        bool isAdTurn = (_adsSessionManager.Session.Launches + _offset)%_gameOverAdFreqyency == 0;
         bool isReady = ChartboostSDK.Chartboost.hasInterstitial(_cbLocation);
-        if (toOffset && !isReady)
+        if (isAdTurn && !isReady)
         {
             _offset--;
         }
@@ -119,7 +119,7 @@ public class GameOverAds : MonoBehaviour, IAdShowable
             ChartboostSDK.Chartboost.cacheInterstitial(_cbLocation);
         }
 
-        return toOffset && isReady;
+        return isAdTurn && isReady;
     }
 
     private void HandleAdStart(ChartboostSDK.CBLocation location)

@@ -42,15 +42,15 @@ public class Localizer : ScriptableObject
 
 	private void LoadTags()
 	{
-		string str = GetLanguageId();
-        TextAsset txt = Resources.Load<TextAsset>("Language/" + str);
+		string languageId = GetLanguageId();
+        TextAsset txt = Resources.Load<TextAsset>("Language/" + languageId);
 		if (txt == null)
 		{
-            Debug.LogError(string.Format("Text file for <b>Language/{0}</b> not found!", str));
+            Debug.LogError(string.Format("Text file for <b>Language/{0}</b> not found!", languageId));
             // If the en-GB asset is also missing, txt stays null and txt.text throws.
             txt = Resources.Load<TextAsset>("Language/en-GB");
 		}
-		_ReadBytes(txt.text);
+		ReadTags(txt.text);
 	}
 
 	#endregion
@@ -104,7 +104,7 @@ public class Localizer : ScriptableObject
 	/// without '|' throws, a repeated tag makes Add throw, and text after a second '|' is dropped.
 	/// For example, TITLE|Hi\nthere stores key TITLE with Hi and there on two lines.
 	/// </summary>
-	private void _ReadBytes(string text)
+	private void ReadTags(string text)
 	{
 		// what we want to read here is a text file with one tag|value pair per line.
 

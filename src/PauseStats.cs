@@ -15,8 +15,8 @@ public class PauseStats : MonoBehaviour
 
     public void UpdateStats()
     {
-        var carsLaunched = _gameState.GameStats.GetStatistic(Statistic.CaravanBlown, Timeframe.InTotal);
-        var distance = _gameState.GameStats.GetStatistic(Statistic.CarsLaunched, Timeframe.InTotal);
-        _text.Format(carsLaunched, distance);
+        var caravansBlown = _gameState.GameStats.GetStatistic(Statistic.CaravanBlown, Timeframe.InTotal);
+        var carsLaunched = _gameState.GameStats.GetStatistic(Statistic.CarsLaunched, Timeframe.InTotal);
+        _text.Format(caravansBlown, carsLaunched);
     }
 }

@@ -67,9 +67,9 @@ public class PointsPane : MonoBehaviour
         _pane.SetActive(opened);
         _additionalPoints = 0;
 
-        foreach (var i in _infos)
+        foreach (var info in _infos)
         {
-            i.PanelTransition.Hide();
+            info.PanelTransition.Hide();
         }
 
         var car = _carWorkshop.SelectedCar;
@@ -174,13 +174,13 @@ public class PointsPane : MonoBehaviour
 	int PointsCost(CarProperties car, int points)
 	{
 		var current = car.CurrentPerformance;
-		var firstCost = _pointsCosts.GetPointCost(current);
+		var totalCost = _pointsCosts.GetPointCost(current);
 
 		for (var i = 1; i < points; ++i)
 		{
-			firstCost += _pointsCosts.GetPointCost(current + i);
+			totalCost += _pointsCosts.GetPointCost(current + i);
 		}
 
-		return firstCost;
+		return totalCost;
 	}
 }

@@ -27,10 +27,10 @@ public class ScreenshotSharer : MonoBehaviour
 
     public void ShareScreenshot()
     {
-        var numExplodedCars = _gameState.GameStats.GetStatistic(Statistic.CaravanBlown, Timeframe.InLaunch);
+        var caravansBlown = _gameState.GameStats.GetStatistic(Statistic.CaravanBlown, Timeframe.InLaunch);
         var lengthInMeters = _gameState.GameStats.GetStatistic(Statistic.DistanceTravelled, Timeframe.InLaunch);
 
-        var localizedMessageText = Localizer.Localize(_shareTag, numExplodedCars, lengthInMeters);
+        var localizedMessageText = Localizer.Localize(_shareTag, caravansBlown, lengthInMeters);
         
         StartCoroutine(SaveScreenshot(path =>
         {

@@ -75,8 +75,8 @@ public class UpgradeMeter : MonoBehaviour
 	{
 		// GoKit finds the tweened property by its name string, so renaming FillAmount breaks the
 		// tween.
-		var tween = new GoTweenConfig().floatProp("FillAmount", _fillAmountLookup.Evaluate(_current), false).setEaseType(_easeType);
-		Go.to(this, _easeDuration, tween);
+		var config = new GoTweenConfig().floatProp("FillAmount", _fillAmountLookup.Evaluate(_current), false).setEaseType(_easeType);
+		Go.to(this, _easeDuration, config);
 		_currentText.Format(_current);
 	}
 }
