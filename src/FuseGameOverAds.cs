@@ -93,8 +93,6 @@ public class FuseGameOverAds : MonoBehaviour, IAdShowable
             return false;
         }
 
-        var shouldShow = (_adsSessionManager.Session.Launches + _offset) % _gameOverAdFreqyency == 0;
-
-        return shouldShow;
+        return (_adsSessionManager.Session.Launches + _offset) % _gameOverAdFreqyency == 0;
     }
 }

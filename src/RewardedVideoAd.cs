@@ -113,7 +113,7 @@ public class RewardedVideoAd : MonoBehaviour, IAdShowable
 
     private IEnumerator SafetyNet()
     {
-        yield return new WaitForSeconds(5);
+        yield return new WaitForSeconds(AdsSessionManager.SafetyTimeOut);
         HandleAdEnd(_cbLocation);
     }
 

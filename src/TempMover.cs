@@ -16,8 +16,7 @@ public class TempMover : MonoBehaviour
     private float _radius = 4.0f;
     void Update()
     {
-        Vector3 test = new Vector3(Mathf.Cos(Time.time * _speed * _x) * _radius, Mathf.Sin(Time.time * _speed * _y) * _radius);
-        transform.localPosition = test;
+        transform.localPosition = new Vector3(Mathf.Cos(Time.time * _speed * _x) * _radius, Mathf.Sin(Time.time * _speed * _y) * _radius);
 
     }
 }
